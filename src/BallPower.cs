@@ -1,0 +1,37 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class BallPower : MonoBehaviour
+{
+    List<GameObject> _contactList = new List<GameObject>();
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.layer != LayerMask.NameToLayer("Pin"))
+            return;
+
+        if (_contactList.Contains(other.gameObject))
+            return;
+
+        Game.Instance._ball.stopBall();
+
+        float power = Ball.data[PlayerInfo.Instance.equipBall].force;
+
+        other.gameObject.GetComponent<Rigidbody>().AddExplosionForce(power, transform.position + new Vector3(0, 2, 0), 10.0f);
+
+        _contactList.Add(other.gameObject);
+    }
+
+    public void reset()
+    {
+        _contactList.Clear();
+    }
+
+    public void onChangeBall(int ballType)
+    {
+        if (GameManager.Instance.isBonusStage || GameManager.Instance.gameMode == GameManager.GameModeType.PIN_100)
+            GetComponent<SphereCollider>().radius = Ball.data[ballType].bonusTriggerSize;
+        else
+            GetComponent<SphereCollider>().radius = Ball.data[ballType].triggerSize;
+    }
+}
