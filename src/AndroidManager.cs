@@ -82,7 +82,7 @@ public class AndroidManager
             string temp;
             temp = rewardClass.CallStatic<string>("getDeviceUuid", jo);
 
-            if (String.IsNullOrEmpty(temp) == false)
+            if (string.IsNullOrEmpty(temp) == false)
                 uuid = temp;
         }
 

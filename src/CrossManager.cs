@@ -265,7 +265,7 @@ public class CrossManager : MonoBehaviour {
         if (kind == 0) {
             isCrossPush = true;
             if (!string.IsNullOrEmpty(str_url)) {
-                HttpManager.Instance.Get(0, str_url);
+                HttpManager.Instance.Get(0, str_url, OnHttpResponse);
                 
             }
         }

@@ -1,0 +1,399 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.IO;
+using bowling;
+
+// 한 판의 진행: 카메라, 투구, 점수, 차례와 프레임, 끝난 뒤 보상
+public class Game : MonoBehaviour {
+
+	// 1: 이 기기의 플레이어(OFFLINE 의 2P 도 이 기기), 3: 멀티 상대
+	public enum Player {
+		SINGLE = 1,
+		MULTI = 3
+	}
+
+	// 한 투구의 결과
+	public enum SPLIT_TYPE {
+		NONE,
+		STRIKE,
+		SPARE,
+		GUTTER
+	}
+
+	public static Game Instance;
+
+	public BallControl _ball;
+	public UIIngame ingameUI;
+
+	[SerializeField] private CameraMove _cameraMove;
+	[SerializeField] private PinControl[] _pinControls;
+	[SerializeField] private PerfectGageManager _perfectGage;
+	[SerializeField] private BonusPinStateNoticeManager _bonusPinState;
+	[SerializeField] private MultiTimer _multiTimer;
+
+	public int currentPlayer = (int)Player.SINGLE;
+	public bool isTutorial;
+	public int defaultMaxFrame = 10;
+
+	private int[] _players;
+	private Dictionary<int, List<Score>> _scores = new Dictionary<int, List<Score>>();
+	private int _frame;
+	// 지금 서 있는 핀 수
+	private int _standing;
+	private int _bonusTotalPin;
+	private bool _isBallReady;
+
+	void Awake() {
+		Instance = this;
+	}
+
+	void OnDestroy() {
+		if(Instance == this) {
+			Instance = null;
+		}
+	}
+
+	void Start() {
+		GameManager.GameModeType mode = GameManager.Instance.gameMode;
+		if(mode == GameManager.GameModeType.MULTI) {
+			_players = new int[] { 1, (int)Player.MULTI };
+		} else if(mode == GameManager.GameModeType.OFFLINE) {
+			_players = new int[] { 1, 2 };
+		} else {
+			_players = new int[] { 1 };
+		}
+		foreach(int player in _players) {
+			_scores[player] = new List<Score>();
+		}
+		_multiTimer.gameObject.SetActive(mode == GameManager.GameModeType.MULTI);
+		isTutorial = mode == GameManager.GameModeType.STAGE && !GameManager.Instance.isBonusStage && PlayerInfo.Instance.clearLevel == 0;
+
+		_standing = rackSize;
+		addFrame();
+		ingameUI.reset();
+		loadTemp();
+		ingameUI.setVisibleFrame(_frame);
+		_perfectGage.init();
+
+		if(mode == GameManager.GameModeType.MULTI) {
+			UIManager.Instance.showPopup("MultiStartPopup", 0);
+		} else {
+			if(mode == GameManager.GameModeType.STAGE || mode == GameManager.GameModeType.PIN_100) {
+				ingameUI.setStageAlert(true);
+			}
+			startCamMove();
+		}
+	}
+
+	// 보너스 스테이지와 100핀은 한 라운드에 한 번, 핀은 매번 다시 세운다
+	private bool isOneBallRound {
+		get { return GameManager.Instance.isBonusStage || GameManager.Instance.gameMode == GameManager.GameModeType.PIN_100; }
+	}
+
+	// 핀 그룹마다 핀 10개
+	private int rackSize {
+		get { return _pinControls.Length * 10; }
+	}
+
+	private List<Score> frames {
+		get { return _scores[currentPlayer]; }
+	}
+
+	public void startCamMove() {
+		_cameraMove.camStart();
+	}
+
+	public void skipCamMove() {
+		_cameraMove.skip();
+	}
+
+	// 프레임 알림 뒤 투구할 수 있다
+	public void setFrameNotice() {
+		ingameUI.setFrameNotice(_frame);
+		readyBall();
+		if(isTutorial) {
+			showTutorial();
+		}
+	}
+
+	public void showTutorial() {
+		ingameUI.showTutorial();
+	}
+
+	// 프레임의 첫 투구 전, 이 기기의 차례에만
+	public bool isItemUseable() {
+		return currentPlayer != (int)Player.MULTI && frames[_frame].pins.Count == 0;
+	}
+
+	public int getStrikeCount(int player) {
+		int count = 0;
+		if(_scores.ContainsKey(player)) {
+			foreach(Score score in _scores[player]) {
+				for(int ball = 0; ball < score.pins.Count; ball++) {
+					if(score.getMark(ball) == "X") {
+						count++;
+					}
+				}
+			}
+		}
+		return count;
+	}
+
+	public int getBonusTotalPin() {
+		return _bonusTotalPin;
+	}
+
+	// 시간 초과: 핀이 서 있는 그대로 투구를 끝낸다
+	public void skipRound() {
+		endBall();
+	}
+
+	private void readyBall() {
+		_ball.reset();
+		_isBallReady = true;
+		if(GameManager.Instance.gameMode == GameManager.GameModeType.MULTI) {
+			_multiTimer.startCheck();
+		}
+	}
+
+	// 공이 구덩이에 떨어지면: 쓰러진 핀을 세고 점수와 알림
+	public void endBall() {
+		if(!_isBallReady) {
+			return;
+		}
+		_isBallReady = false;
+		if(GameManager.Instance.gameMode == GameManager.GameModeType.MULTI) {
+			_multiTimer.stopCheck();
+		}
+		if(ingameUI._tutorialPopup.gameObject.activeSelf) {
+			ingameUI.setTutorialStep(TutorialPopup.TUTORIAL_STEP.NONE);
+		}
+		_ball.stopBall();
+
+		int clearCount = 0;
+		int pinBitmask = 0;
+		foreach(PinControl pins in _pinControls) {
+			int count;
+			pinBitmask |= pins.organizationPin(out count);
+			clearCount += count;
+		}
+		int standing = rackSize - clearCount;
+		int cleared = _standing - standing;
+		_standing = standing;
+		if(isOneBallRound) {
+			_bonusTotalPin += cleared;
+		}
+
+		Score score = frames[_frame];
+		score.pins.Add(cleared);
+		Score.calculate(frames);
+
+		ingameUI.setPinVisualizer(pinBitmask);
+		ingameUI.setScore(currentPlayer, frames);
+		_perfectGage.setPerfectGage(getStrikeCount((int)Player.SINGLE));
+
+		if(GameManager.Instance.isBonusStage) {
+			_bonusPinState.setBonusPinstate(_frame, defaultMaxFrame);
+		} else {
+			ingameUI.setPinStateNotice(getSplitType(score), _frame > 0 ? frames[_frame - 1] : null, score, pinBitmask, getStrikeCount(currentPlayer));
+		}
+	}
+
+	private static SPLIT_TYPE getSplitType(Score score) {
+		switch(score.getMark(score.pins.Count - 1)) {
+			case "X":
+				return SPLIT_TYPE.STRIKE;
+			case "/":
+				return SPLIT_TYPE.SPARE;
+			case "-":
+				return SPLIT_TYPE.GUTTER;
+		}
+		return SPLIT_TYPE.NONE;
+	}
+
+	// 알림이 끝나면: 프레임의 다음 투구, 아니면 다음 차례나 다음 프레임
+	public void setNextRound() {
+		if(!frames[_frame].isOver()) {
+			if(_standing == 0) {
+				resetPins();
+			}
+			readyBall();
+			return;
+		}
+		if(!nextTurn()) {
+			endGame();
+			return;
+		}
+		resetPins();
+		ingameUI.resetForNextRound();
+		ingameUI.resetPinVisualizer();
+		ingameUI.setVisibleFrame(_frame);
+		if(_players.Length > 1) {
+			ingameUI.setTurnNotice(currentPlayer);
+		} else {
+			setFrameNotice();
+		}
+	}
+
+	// 다음 플레이어, 마지막 플레이어 다음은 다음 프레임: 남은 프레임이 없으면 false
+	private bool nextTurn() {
+		int index = System.Array.IndexOf(_players, currentPlayer) + 1;
+		if(index >= _players.Length) {
+			index = 0;
+			_frame++;
+		}
+		currentPlayer = _players[index];
+		if(_frame >= defaultMaxFrame) {
+			return false;
+		}
+		addFrame();
+		return true;
+	}
+
+	private void addFrame() {
+		while(frames.Count <= _frame) {
+			frames.Add(new Score(rackSize, _frame == defaultMaxFrame - 1, isOneBallRound));
+		}
+	}
+
+	private void resetPins() {
+		foreach(PinControl pins in _pinControls) {
+			pins.resetPin();
+		}
+		_standing = rackSize;
+	}
+
+	private void endGame() {
+		GameManager game = GameManager.Instance;
+		PlayerInfo info = PlayerInfo.Instance;
+		string tempPath = getTempPath(game.gameMode);
+		if(tempPath != null) {
+			File.Delete(tempPath);
+		}
+		int myScore = getTotal(1);
+
+		if(game.gameMode == GameManager.GameModeType.STAGE && game.isBonusStage) {
+			info.clearBonusLevel = System.Math.Max(info.clearBonusLevel, info.level);
+			info.Gold += _bonusTotalPin * game.bonusRewardChip;
+		} else if(game.gameMode == GameManager.GameModeType.STAGE) {
+			info.clearLevel = System.Math.Max(info.clearLevel, info.level);
+			// 100점마다 한 등급, 1~4
+			int grade = System.Math.Min(4, myScore / 100 + 1);
+			if(grade > info.getClearGrade(info.level)) {
+				info.setClearGrade(info.level, grade);
+			}
+		} else if(game.gameMode == GameManager.GameModeType.MULTI) {
+			int enemyScore = getTotal((int)Player.MULTI);
+			if(myScore > enemyScore) {
+				info.Gold += game.bettingPrice * 2;
+			} else if(myScore < enemyScore) {
+				info.lose++;
+			}
+		}
+		UIManager.Instance.changeScene(game.gameMode == GameManager.GameModeType.STAGE ? "StageScene" : "MainScene");
+	}
+
+	private int getTotal(int player) {
+		List<Score> scores = _scores[player];
+		return scores.Count > 0 ? scores[scores.Count - 1].total : 0;
+	}
+
+	#region 임시 저장(메인 메뉴로 나갈 때, 이어하기)
+	// 스테이지와 오프라인만 저장
+	public static string getTempPath(GameManager.GameModeType mode) {
+		if(mode == GameManager.GameModeType.STAGE) {
+			return string.Format("{0}{1}", Application.persistentDataPath, "/temp_stage.dat");
+		}
+		if(mode == GameManager.GameModeType.OFFLINE) {
+			return string.Format("{0}{1}", Application.persistentDataPath, "/temp_offline.dat");
+		}
+		return null;
+	}
+
+	// 한 줄에 하나씩 "이름=값"
+	public static Dictionary<string, string> readTemp(GameManager.GameModeType mode) {
+		Dictionary<string, string> values = new Dictionary<string, string>();
+		foreach(string line in File.ReadAllLines(getTempPath(mode))) {
+			int index = line.IndexOf('=');
+			if(index > 0) {
+				values[line.Substring(0, index)] = line.Substring(index + 1);
+			}
+		}
+		return values;
+	}
+
+	public void saveTemp() {
+		string path = getTempPath(GameManager.Instance.gameMode);
+		if(path == null) {
+			return;
+		}
+		int[] pinBitmask = new int[4];
+		foreach(PinControl pins in _pinControls) {
+			pins.getPinBitmaskForTempsave(ref pinBitmask);
+		}
+		List<string> lines = new List<string>();
+		lines.Add("stage=" + PlayerInfo.Instance.level);
+		lines.Add("bonus=" + (GameManager.Instance.isBonusStage ? 1 : 0));
+		lines.Add("frame=" + _frame);
+		lines.Add("player=" + currentPlayer);
+		foreach(int player in _players) {
+			List<string> balls = new List<string>();
+			foreach(Score score in _scores[player]) {
+				foreach(int count in score.pins) {
+					balls.Add(count.ToString());
+				}
+			}
+			lines.Add("balls" + player + "=" + string.Join(",", balls.ToArray()));
+		}
+		lines.Add("pins=" + string.Join(",", System.Array.ConvertAll(pinBitmask, mask => mask.ToString())));
+		File.WriteAllLines(path, lines.ToArray());
+	}
+
+	// 저장된 판이 있으면 그 자리부터
+	private void loadTemp() {
+		string path = getTempPath(GameManager.Instance.gameMode);
+		if(path == null || !File.Exists(path)) {
+			return;
+		}
+		Dictionary<string, string> values = readTemp(GameManager.Instance.gameMode);
+		foreach(int player in _players) {
+			currentPlayer = player;
+			_frame = 0;
+			frames.Clear();
+			addFrame();
+			foreach(string ball in values["balls" + player].Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries)) {
+				if(frames[_frame].isOver()) {
+					_frame++;
+					addFrame();
+				}
+				frames[_frame].pins.Add(int.Parse(ball));
+				if(isOneBallRound) {
+					_bonusTotalPin += int.Parse(ball);
+				}
+			}
+			Score.calculate(frames);
+			ingameUI.setScore(player, frames);
+		}
+		currentPlayer = int.Parse(values["player"]);
+		_frame = int.Parse(values["frame"]);
+		addFrame();
+
+		if(frames[_frame].isOver()) {
+			nextTurn();
+			return;
+		}
+		int[] pinBitmask = System.Array.ConvertAll(values["pins"].Split(','), int.Parse);
+		_standing = 0;
+		for(int pin = 0; pin < rackSize; pin++) {
+			_standing += (pinBitmask[pin / 25] >> (pin % 25)) & 1;
+		}
+		if(_standing == 0) {
+			_standing = rackSize;
+			return;
+		}
+		foreach(PinControl pins in _pinControls) {
+			pins.setPinBitmaskForTempsave(ref pinBitmask);
+		}
+	}
+	#endregion
+}
