@@ -33,7 +33,7 @@ public class CameraMove : MonoBehaviour
         else
             Game.Instance.ingameUI.showCamSkipButton();
 
-        if (GameManager.Instance.gameMode == GameManager.GameModeType.OFFLINE || GameManager.Instance.gameMode == GameManager.GameModeType.PIN_100)
+        if (GameManager.Instance.gameMode == GameManager.GameModeType.STAGE || GameManager.Instance.gameMode == GameManager.GameModeType.PIN_100)
             Game.Instance.ingameUI.setStageAlert(false);
 
         while (true)
@@ -61,7 +61,7 @@ public class CameraMove : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
 
-        if (GameManager.Instance.gameMode == GameManager.GameModeType.OFFLINE || GameManager.Instance.gameMode == GameManager.GameModeType.PIN_100)
+        if (GameManager.Instance.gameMode == GameManager.GameModeType.STAGE || GameManager.Instance.gameMode == GameManager.GameModeType.PIN_100)
             Game.Instance.setFrameNotice();
         else
             Game.Instance.ingameUI.setTurnNotice(Game.Instance.currentPlayer);

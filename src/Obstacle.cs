@@ -230,7 +230,7 @@ public class Obstacle : MonoBehaviour {
 	}
 
 	public void setOriginPosition(Vector3 origin) {
-		_originPosition = transform.position;
+		_originPosition = origin;
 	}
 
 	void OnCollisionEnter(Collision other) {
