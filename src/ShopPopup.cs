@@ -35,6 +35,7 @@ public class ShopPopup : UIScreen {
 		_imgBallTap.sprite = extraValue == 2 ? _sprTapOn : _sprTapOff;
 		_imgItemTap.sprite = extraValue == 3 ? _sprTapOn : _sprTapOff;
 
+		_diamondPanel.SetActive(extraValue == 0);
 		_goldPanel.SetActive(extraValue == 1);
 		_ballPanel.SetActive(extraValue == 2);
 		_itemPanel.SetActive(extraValue == 3);
