@@ -49,7 +49,10 @@ public class CrossManager : MonoBehaviour {
 
 	private bool init()
 	{
-        return false;
+        setCountry(cross_getDeviceCountry());
+        setLanguage(cross_getDeviceLanguage());
+        setCrossCDNEnable(true);
+        return true;
 	}
 
 	private void Start()
@@ -271,6 +274,9 @@ public class CrossManager : MonoBehaviour {
         }
         // 마켓 크로스 프로모션 & 받기
         else if (kind == 1) {
+            if (!string.IsNullOrEmpty(str_url)) {
+                HttpManager.Instance.Get(1, str_url, OnHttpResponse);
+            }
         }
     }
     private void OnHttpResponse(int kind, WWW www) {

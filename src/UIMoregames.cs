@@ -89,23 +89,21 @@ public class UIMoregames : MonoBehaviour {
 				UtilsBowl.loadTextureFromFile(ref _moreBtns[num]._imgShadow, imginfo.strBtnbackfile);
 				_moreBtns[num]._imgShadow.SetNativeSize();
 				
-				// Icons are read column-major (i + j*rows) while num counts row-major. E.g. in
-				// layout 0, i=1, j=3 reads icon 7 into button 9.
-				_moreBtns[num].packageInfo = icons[i+j*nBtncounth[nScre]].strPackage;
+				_moreBtns[num].packageInfo = icons[num].strPackage;
 				
-				UtilsBowl.loadTextureFromFile(ref _moreBtns[num]._imgIcon , icons[i+j*nBtncounth[nScre]].strImgfile);
+				UtilsBowl.loadTextureFromFile(ref _moreBtns[num]._imgIcon , icons[num].strImgfile);
 				_moreBtns[num]._imgIcon.SetNativeSize();
 				
 				
 				// Icons whose nExist is _exist are faded to alpha 0.2941 and get the "got it"
 				// badge. Others show at full color with the badge off.
-				if(icons[i+j*nBtncounth[nScre]].nExist == MoreManager.MOBI_EXIST._exist){
+				if(icons[num].nExist == MoreManager.MOBI_EXIST._exist){
 					_moreBtns[num]._imgIcon.color = new Color(1, 1, 1, 0.2941f);//S5의 71/241
 				}else{
 					_moreBtns[num]._imgIcon.color = Color.white;
 				}
 				
-				if(icons[i+j*nBtncounth[nScre]].nExist == MoreManager.MOBI_EXIST._exist){
+				if(icons[num].nExist == MoreManager.MOBI_EXIST._exist){
 					_moreBtns[num]._imgGotIt.enabled = true;
 					UtilsBowl.loadTextureFromFile(ref _moreBtns[num]._imgGotIt, imginfo.strGotitfile);
 					_moreBtns[num]._imgGotIt.SetNativeSize();
