@@ -1,0 +1,130 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class MenuTests : PlayerTest
+{
+    [Fact]
+    public void AgreeingToBothTermsLeadsToTheMainMenu()
+    {
+        UnityPlayer.Boot(new string[0]);
+        Assert.Equal("AgreeScene", Scene);
+        Run("click AgreeScene agreeUse", "wait 1.1");
+        Assert.Equal("AgreeScene", Scene);
+        Run("click AgreeScene agreeInfo", "wait 1.1");
+        Assert.Equal("MainScene", Scene);
+        Assert.True(PlayerInfo.Instance.isAgreeInfo);
+    }
+
+    [Fact]
+    public void AttendanceGivesOneDiamondADay()
+    {
+        BootMain(("AttendanceDay", 0));
+        Assert.True(Shown("AttendancePopup"));
+        Assert.Equal(1, PlayerInfo.Instance.Diamond);
+        UnityPlayer.Boot(new string[0]);
+        Assert.False(Shown("AttendancePopup"));
+        Assert.Equal(1, PlayerInfo.Instance.Diamond);
+    }
+
+    [Fact]
+    public void SoundToggleInSettingsAndPauseMutesSoundManager()
+    {
+        BootMain();
+        AudioSource audio = SoundManager.Instance.GetComponent<AudioSource>();
+        Run("click MainMenuUI showSetting", "click SettingPopup setSound");
+        Assert.True(audio.mute);
+        Assert.Equal("spriteSoundOff", SpriteOf("SettingPopup", "soundImage"));
+        StartStage(1);
+        Run("click IngameUI pause", "click PausePopup setSound");
+        Assert.False(audio.mute);
+        Assert.True(PlayerInfo.Instance.IsSound);
+    }
+
+    [Fact]
+    public void BuyingAndEquippingABall()
+    {
+        BootMain();
+        PlayerInfo.Instance.Gold = 1500;
+        Run("click MainMenuUI showShop", "click ball1 purchaseBall", "click ball1 equipBall");
+        Assert.Equal(500, PlayerInfo.Instance.Gold);
+        Assert.Equal(1, PlayerInfo.Instance.equipBall);
+        Assert.Equal("EQUIPPED", TextOf("ball1", "txtOwned"));
+        Assert.Equal("EQUIP", TextOf("ball0", "txtOwned"));
+        Run("click ball2 purchaseBall");
+        Assert.False(PlayerInfo.Instance.isOwnedBall(2));
+        Assert.True(Shown("ChoicePopup"));
+    }
+
+    [Fact]
+    public void ShopButtonsBuyItemsWithGoldAndWithDiamonds()
+    {
+        BootMain(("Diamond", 5));
+        PlayerInfo.Instance.Gold = 600;
+        Run("click MainMenuUI showShop", "click ShopPopup showItem", "click sizeUp OnClick", "click twinBall OnClick");
+        Assert.Equal((1, 100L), (PlayerInfo.Instance.Item_SizeUp, PlayerInfo.Instance.Gold));
+        Assert.Equal((1, 0), (PlayerInfo.Instance.Item_TwinBall, PlayerInfo.Instance.Diamond));
+    }
+
+    [Fact]
+    public void BettingButtonIsLockedForTooLittleGoldAndABetCanBeChosen()
+    {
+        BootMain(("ClearLevel", 1));
+        PlayerInfo.Instance.Gold = 2000;
+        Run("click MainMenuUI setMulti");
+        Assert.True(Shown("BettingPopup"));
+        Assert.Equal("spriteLock", SpriteOf("bet5000", "image"));
+        Assert.Equal("spriteOpen", SpriteOf("bet1000", "image"));
+        Run("click bet1000 onClick");
+        Assert.Equal(1000, GameManager.Instance.bettingPrice);
+        Assert.False(Find("bet100").GetComponent<Button>().enabled);
+    }
+
+    [Fact]
+    public void SlideMenuMultiplayOpensBettingOnceAStageIsCleared()
+    {
+        BootMain();
+        Run("click MainMenuUI showSlide", "wait 0.3", "click SlidePopup multiplay");
+        Assert.False(Shown("BettingPopup"));
+        PlayerInfo.Instance.clearLevel = 1;
+        Run("click SlidePopup multiplay");
+        Assert.True(Shown("BettingPopup"));
+    }
+
+    [Fact]
+    public void StageMapLocksStagesNotReachedAndStartsAnOpenOne()
+    {
+        BootMain(("ClearLevel", 2));
+        Run("click MainMenuUI setStage");
+        Assert.Equal("StageScene", Scene);
+        Assert.Equal("spriteLock", SpriteOf("stageButton4", "buttonImage"));
+        Assert.Equal("spriteBonusLock", SpriteOf("stageButton6", "buttonImage"));
+        Assert.Contains("locked", Run("click stageButton4 startGame"));
+        Assert.Equal("StageScene", Scene);
+        Run("click stageButton3 startGame");
+        Assert.Equal("GameScene", Scene);
+        Assert.Equal(3, PlayerInfo.Instance.level);
+    }
+
+    [Fact]
+    public void MainMenuModeButtonsLoadTheirScenes()
+    {
+        BootMain();
+        Run("click MainMenuUI setStage");
+        Assert.Equal("StageScene", Scene);
+        BootMain();
+        Run("click MainMenuUI setOffline");
+        Assert.Equal(("GameScene", GameManager.GameModeType.OFFLINE), (Scene, GameManager.Instance.gameMode));
+        BootMain();
+        Run("click MainMenuUI set100Pin");
+        Assert.Equal(("BonusScene", GameManager.GameModeType.PIN_100), (Scene, GameManager.Instance.gameMode));
+    }
+
+    [Fact]
+    public void RewardVideoAddsTwoDiamonds()
+    {
+        BootMain();
+        Run("click MainMenuUI showRewardAd");
+        Assert.Equal(2, PlayerInfo.Instance.Diamond);
+    }
+}
