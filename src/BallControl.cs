@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 공: 투구마다 제자리로, 트리거 크기는 지금 던지는 플레이어의 공에 맞춘다
+// The ball: back in place for each throw, its trigger sized for the ball of the player throwing.
 public class BallControl : MonoBehaviour {
 
 	private Vector3 _startPosition;
@@ -37,7 +37,7 @@ public class BallControl : MonoBehaviour {
 		GetComponent<BallPower>().onChangeBall(isMine ? PlayerInfo.Instance.equipBall : GameManager.Instance.enemyBallType);
 	}
 
-	// 핀 뒤 구덩이에 떨어지면 투구가 끝난다
+	// The throw ends when the ball drops into the pit behind the pins.
 	void OnTriggerEnter(Collider other) {
 		if(other.name.Equals("Pit")) {
 			Game.Instance.endBall();

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using System.IO;
 
-// 예/아니오 선택: 종류마다 문구와 OK 의 동작
+// A yes/no choice: each type has its message and what OK does.
 public class ChoicePopup : UIScreen {
 
 	public enum CHOICE_TYPE {
@@ -66,7 +66,7 @@ public class ChoicePopup : UIScreen {
 		}
 	}
 
-	// 이어하기를 고르지 않으면 저장된 판을 지우고 새로 시작
+	// Declining to continue deletes the saved game and starts a new one.
 	public void cancel() {
 		SoundManager.PlaySound(_soundButton);
 		close();

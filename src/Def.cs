@@ -6,7 +6,7 @@ public class Def {
 		INAPP
 	}
 
-	// PlayerInfo 가 세는 아이템
+	// The items PlayerInfo counts.
 	public enum ITEM_TYPE {
 		SIZE_UP,
 		NO_GUTTER,

@@ -3,16 +3,16 @@ using System.Collections.Generic;
 using System.IO;
 using bowling;
 
-// 한 판의 진행: 카메라, 투구, 점수, 차례와 프레임, 끝난 뒤 보상
+// One game: camera, throws, scores, turns and frames, and the reward at the end.
 public class Game : MonoBehaviour {
 
-	// 1: 이 기기의 플레이어(OFFLINE 의 2P 도 이 기기), 3: 멀티 상대
+	// 1: this device's player (OFFLINE's player 2 is on this device too), 3: the MULTI opponent.
 	public enum Player {
 		SINGLE = 1,
 		MULTI = 3
 	}
 
-	// 한 투구의 결과
+	// What a ball left.
 	public enum SPLIT_TYPE {
 		NONE,
 		STRIKE,
@@ -38,7 +38,7 @@ public class Game : MonoBehaviour {
 	private int[] _players;
 	private Dictionary<int, List<Score>> _scores = new Dictionary<int, List<Score>>();
 	private int _frame;
-	// 지금 서 있는 핀 수
+	// Pins standing now.
 	private int _standing;
 	private int _bonusTotalPin;
 	private bool _isBallReady;
@@ -85,12 +85,12 @@ public class Game : MonoBehaviour {
 		}
 	}
 
-	// 보너스 스테이지와 100핀은 한 라운드에 한 번, 핀은 매번 다시 세운다
+	// Bonus stages and 100-pin play: one ball a round, with all pins set again.
 	private bool isOneBallRound {
 		get { return GameManager.Instance.isBonusStage || GameManager.Instance.gameMode == GameManager.GameModeType.PIN_100; }
 	}
 
-	// 핀 그룹마다 핀 10개
+	// Ten pins in each pin group.
 	private int rackSize {
 		get { return _pinControls.Length * 10; }
 	}
@@ -107,7 +107,7 @@ public class Game : MonoBehaviour {
 		_cameraMove.skip();
 	}
 
-	// 프레임 알림 뒤 투구할 수 있다
+	// The frame notice; the ball can be thrown.
 	public void setFrameNotice() {
 		ingameUI.setFrameNotice(_frame);
 		readyBall();
@@ -120,7 +120,7 @@ public class Game : MonoBehaviour {
 		ingameUI.showTutorial();
 	}
 
-	// 프레임의 첫 투구 전, 이 기기의 차례에만
+	// Before the first ball of a frame, on this device's turn.
 	public bool isItemUseable() {
 		return currentPlayer != (int)Player.MULTI && frames[_frame].pins.Count == 0;
 	}
@@ -143,7 +143,7 @@ public class Game : MonoBehaviour {
 		return _bonusTotalPin;
 	}
 
-	// 시간 초과: 핀이 서 있는 그대로 투구를 끝낸다
+	// Time over: the ball ends with the pins as they stand.
 	public void skipRound() {
 		endBall();
 	}
@@ -156,7 +156,7 @@ public class Game : MonoBehaviour {
 		}
 	}
 
-	// 공이 구덩이에 떨어지면: 쓰러진 핀을 세고 점수와 알림
+	// The ball has dropped into the pit: count the pins, score them, show the notice.
 	public void endBall() {
 		if(!_isBallReady) {
 			return;
@@ -211,7 +211,7 @@ public class Game : MonoBehaviour {
 		return SPLIT_TYPE.NONE;
 	}
 
-	// 알림이 끝나면: 프레임의 다음 투구, 아니면 다음 차례나 다음 프레임
+	// After the notice: the frame's next ball, else the next turn or frame.
 	public void setNextRound() {
 		if(!frames[_frame].isOver()) {
 			if(_standing == 0) {
@@ -235,7 +235,7 @@ public class Game : MonoBehaviour {
 		}
 	}
 
-	// 다음 플레이어, 마지막 플레이어 다음은 다음 프레임: 남은 프레임이 없으면 false
+	// The next player, after the last one the next frame; false when no frame is left.
 	private bool nextTurn() {
 		int index = System.Array.IndexOf(_players, currentPlayer) + 1;
 		if(index >= _players.Length) {
@@ -277,7 +277,7 @@ public class Game : MonoBehaviour {
 			info.Gold += _bonusTotalPin * game.bonusRewardChip;
 		} else if(game.gameMode == GameManager.GameModeType.STAGE) {
 			info.clearLevel = System.Math.Max(info.clearLevel, info.level);
-			// 100점마다 한 등급, 1~4
+			// One grade for each 100 points, 1 to 4.
 			int grade = System.Math.Min(4, myScore / 100 + 1);
 			if(grade > info.getClearGrade(info.level)) {
 				info.setClearGrade(info.level, grade);
@@ -298,8 +298,8 @@ public class Game : MonoBehaviour {
 		return scores.Count > 0 ? scores[scores.Count - 1].total : 0;
 	}
 
-	#region 임시 저장(메인 메뉴로 나갈 때, 이어하기)
-	// 스테이지와 오프라인만 저장
+	#region saved game (leaving for the main menu, continuing)
+	// Only stage and offline games are saved.
 	public static string getTempPath(GameManager.GameModeType mode) {
 		if(mode == GameManager.GameModeType.STAGE) {
 			return string.Format("{0}{1}", Application.persistentDataPath, "/temp_stage.dat");
@@ -310,7 +310,7 @@ public class Game : MonoBehaviour {
 		return null;
 	}
 
-	// 한 줄에 하나씩 "이름=값"
+	// One "name=value" a line.
 	public static Dictionary<string, string> readTemp(GameManager.GameModeType mode) {
 		Dictionary<string, string> values = new Dictionary<string, string>();
 		foreach(string line in File.ReadAllLines(getTempPath(mode))) {
@@ -349,7 +349,7 @@ public class Game : MonoBehaviour {
 		File.WriteAllLines(path, lines.ToArray());
 	}
 
-	// 저장된 판이 있으면 그 자리부터
+	// A saved game goes on where it stood.
 	private void loadTemp() {
 		string path = getTempPath(GameManager.Instance.gameMode);
 		if(path == null || !File.Exists(path)) {

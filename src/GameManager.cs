@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 게임 모드와 한 판의 설정(씬을 넘어 유지)
+// The game mode and the settings of a game, kept across scenes.
 public class GameManager : MonoBehaviour {
 
 	public enum GameModeType {
@@ -10,7 +10,7 @@ public class GameManager : MonoBehaviour {
 		PIN_100
 	}
 
-	// 핀 하나의 상태(멀티 플레이에서 주고 받음)
+	// One pin's state, sent and received in multiplayer.
 	public struct PIN_INFO {
 		public float _delayTime;
 		public bool _isKinematic;
@@ -52,10 +52,10 @@ public class GameManager : MonoBehaviour {
 	public bool isYoutubeButton;
 	public bool isCheckSpecialPackage;
 
-	// 보너스 핀 하나당 받는 칩
+	// Chips won per bonus pin.
 	public int bonusRewardChip = 10;
 
-	// 핀 번호마다 하나
+	// One per pin number.
 	public PIN_INFO[] _sendPinInfo = new PIN_INFO[100];
 	public PIN_INFO[] _receivePinInfo = new PIN_INFO[100];
 
@@ -80,7 +80,7 @@ public class GameManager : MonoBehaviour {
 		get { return myNational == "KR"; }
 	}
 
-	// 이 빌드에는 로그인 서비스가 없다
+	// This build has no sign-in service.
 	public bool isSignin {
 		get { return false; }
 	}
@@ -91,7 +91,7 @@ public class GameManager : MonoBehaviour {
 		myLanguage = android.getLanguageCode();
 	}
 
-	// 이 빌드에는 스토어가 없어 가격을 모른다(버튼은 "BUY")
+	// This build has no store, so no price is known (buttons show "BUY").
 	public string getInappPrice(int index) {
 		return string.Empty;
 	}

@@ -1,4 +1,4 @@
-// 이 빌드에는 GDPR 확인이 없다
+// This build has no GDPR check.
 public class GdprManager {
 
 	private static GdprManager _instance;

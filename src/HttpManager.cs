@@ -18,7 +18,7 @@ public class HttpManager : MonoBehaviour {
 	}
 	#endregion
 
-	// url 을 받아 (kind, www) 를 callback 에 넘긴다
+	// Fetches url and hands (kind, www) to callback.
 	public void Get(int kind, string url, System.Action<int, WWW> callback) {
 		StartCoroutine(get(kind, url, callback));
 	}

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// 아이템 상자: Def.ITEM_TYPE 순서로 버튼과 개수
+// The item box: a button and a count for each Def.ITEM_TYPE, in that order.
 public class ItemBoxManager : MonoBehaviour {
 
 	[SerializeField] private Button[] _itemButtons;

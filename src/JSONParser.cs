@@ -2,7 +2,7 @@ using LitJson;
 
 public class JSONParser {
 
-	// 비었거나 JSON 객체가 아닌 글은 빈 객체(Count 0)
+	// Text that is empty or not JSON gives an empty object (Count 0).
 	public static JsonData Read(string json) {
 		try {
 			JsonData data = JsonMapper.ToObject(json);

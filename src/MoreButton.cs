@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// 더보기 화면의 게임 아이콘 하나
+// One game's icon on the more-games screen.
 public class MoreButton : MonoBehaviour {
 
 	public Image _imgShadow;

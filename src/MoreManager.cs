@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using LitJson;
 
-// 더보기(다른 게임) 목록: persistentDataPath 의 moregames.json 과 거기 적힌 그림들
+// The more-games list: moregames.json in persistentDataPath and the pictures it names.
 public class MoreManager {
 
 	public enum MOBI_EXIST {
@@ -37,13 +37,13 @@ public class MoreManager {
 		}
 	}
 
-	// 화면 배치: 0(2 x 6) 또는 1(4 x 3)
+	// Layout: 0 (2 x 6) or 1 (4 x 3).
 	public int m_cScreen;
 
 	private IconInfo[] _icons;
 	private MoreEtcImgInfo _imgInfo;
 
-	// 목록이 있고 거기 적힌 그림이 모두 있을 때만
+	// Only when the list and every picture it names are there.
 	public bool isMoreViewOk() {
 		return load();
 	}
@@ -90,7 +90,7 @@ public class MoreManager {
 			&& File.Exists(_imgInfo.strXbtnfile) && File.Exists(_imgInfo.strMorebtnfile) && File.Exists(_imgInfo.strStartbtnfile);
 	}
 
-	// 목록의 파일 이름은 persistentDataPath 기준
+	// File names in the list are relative to persistentDataPath.
 	private static string file(JsonData name) {
 		return Path.Combine(Application.persistentDataPath, name.ToString());
 	}

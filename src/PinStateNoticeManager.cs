@@ -25,7 +25,7 @@ public class PinStateNoticeManager : MonoBehaviour {
 				_txtState.text = string.Format("{0} PIN", score.pins[score.pins.Count - 1]);
 				break;
 		}
-		// 이 프레임의 누계, 아직이면 지난 프레임까지
+		// This frame's total, else the last frame's while this one waits for its bonus.
 		int total = score.total >= 0 ? score.total : lastScore != null ? lastScore.total : -1;
 		_txtScore.text = total >= 0 ? total.ToString() : string.Empty;
 		StartCoroutine(noticeClose());

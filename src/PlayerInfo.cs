@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 플레이어 정보: 값은 모두 PlayerPrefs 에 저장
+// The player's data, all saved in PlayerPrefs.
 public class PlayerInfo {
 
 	private static PlayerInfo _instance;
@@ -89,7 +89,7 @@ public class PlayerInfo {
 		}
 	}
 
-	// 0번 공은 처음부터 가지고 있다
+	// Ball 0 is owned from the start.
 	public bool isOwnedBall(int ballIndex) {
 		return ballIndex == 0 || getInt("OwnedBall" + ballIndex) == 1;
 	}
@@ -108,7 +108,7 @@ public class PlayerInfo {
 		set { setInt("ClearBonusLevel", value); }
 	}
 
-	// 0: 깨지 않은 스테이지, 1~4: 등급
+	// 0: not cleared, 1 to 4: the grade.
 	public int getClearGrade(int stage) {
 		return getInt("ClearGrade" + stage);
 	}
@@ -132,7 +132,7 @@ public class PlayerInfo {
 		set { setInt("IsAgreeInfo", value ? 1 : 0); }
 	}
 
-	// 플레이 중인 스테이지
+	// The stage being played.
 	public int level {
 		get { return getInt("Level", 1); }
 		set { setInt("Level", value); }
@@ -147,7 +147,7 @@ public class PlayerInfo {
 		get { return new AndroidManager().getUUID(); }
 	}
 
-	// 이 빌드에는 스토어가 없어 쿨타임도 없다
+	// This build has no store, so no cooldown.
 	public System.DateTime getInappCooldown(int index) {
 		return System.DateTime.MinValue;
 	}

@@ -2,19 +2,19 @@ using System.Collections.Generic;
 
 namespace bowling {
 
-	// 한 프레임의 투구들과 그 프레임까지의 누계
+	// One frame's balls and the running total up to it.
 	public class Score {
 
-		// 투구마다 쓰러뜨린 핀 수
+		// Pins knocked down by each ball.
 		public List<int> pins = new List<int>();
-		// 누계: 보너스 투구가 아직이면 -1
+		// Running total; -1 while its bonus balls are to come.
 		public int total = -1;
 
-		// 한 번에 세우는 핀 수
+		// Pins in a full rack.
 		private readonly int _rack;
-		// 마지막 프레임: 보너스 없이 스트라이크/스페어 뒤 추가 투구
+		// The last frame: no bonus, extra balls after a strike or spare.
 		private readonly bool _isLast;
-		// 한 프레임 한 번 투구(보너스 스테이지, 100핀)
+		// One ball a frame (bonus stages, 100-pin play).
 		private readonly bool _isOneBall;
 
 		public Score(int rack, bool isLast, bool isOneBall) {
@@ -31,7 +31,7 @@ namespace bowling {
 			get { return !isStrike && pins.Count > 1 && pins[0] + pins[1] == _rack; }
 		}
 
-		// 프레임의 투구가 다 끝났는지
+		// Whether the frame has all its balls.
 		public bool isOver() {
 			if(_isOneBall) {
 				return pins.Count == 1;
@@ -42,7 +42,7 @@ namespace bowling {
 			return pins.Count == 3 || (pins.Count == 2 && !isStrike && !isSpare);
 		}
 
-		// 다 쓰러뜨리면 X(새로 세운 핀) 또는 /, 하나도 못 쓰러뜨리면 -, 아니면 수
+		// X for a full rack, / for the rest of one, - for none, else the count.
 		public string getMark(int ball) {
 			int standing = _rack;
 			string mark = string.Empty;
@@ -61,7 +61,7 @@ namespace bowling {
 			return mark;
 		}
 
-		// 프레임마다 누계: 스트라이크는 다음 두 투구, 스페어는 다음 한 투구를 더한다
+		// Running totals: a strike adds the next two balls, a spare the next one.
 		public static void calculate(List<Score> frames) {
 			List<int> balls = new List<int>();
 			foreach(Score frame in frames) {

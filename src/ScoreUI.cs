@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using bowling;
 
-// 점수판: 플레이어마다 한 줄, 프레임마다 "표시|누계", 그리고 핀 표시
+// The score board: a row a player, "marks|total" a frame, and the standing pins.
 public class ScoreUI : MonoBehaviour {
 
 	[SerializeField] private Text[] _txtFrames1;
@@ -40,12 +40,12 @@ public class ScoreUI : MonoBehaviour {
 		resetPinVisualizer();
 	}
 
-	// 한 프레임 칸을 더 보인다
+	// Shows one more frame box.
 	public void addFrameBox() {
 		setVisibleFrame(_visibleFrame + 1);
 	}
 
-	// frame 까지의 칸만 보인다
+	// Shows the boxes up to frame.
 	public void setVisibleFrame(int frame) {
 		_visibleFrame = frame;
 		for(int i = 0; i < _txtFrames1.Length; i++) {
@@ -63,7 +63,7 @@ public class ScoreUI : MonoBehaviour {
 		}
 	}
 
-	// 서 있는 핀(비트 1)만 보인다
+	// Shows the standing pins (bits set).
 	public void setPinvisualizer(int pinBitmask) {
 		for(int i = 0; i < _imgPins.Length; i++) {
 			_imgPins[i].enabled = ((pinBitmask >> i) & 1) != 0;

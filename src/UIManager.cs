@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 
-// 화면과 팝업 관리: 씬의 UIScreen 을 이름으로 찾아 열고, back 키를 맨 위의 것에 보낸다
+// Screens and popups: opens a scene's UIScreen by name and sends the back key to the top one.
 public class UIManager : MonoBehaviour {
 
 	#region Singleton
@@ -20,9 +20,9 @@ public class UIManager : MonoBehaviour {
 	}
 	#endregion
 
-	// 등록된 화면이 맨 아래, showScreen 으로 연 화면이 그 위
+	// The registered screen at the bottom, screens opened by showScreen above it.
 	private List<UIScreen> _screens = new List<UIScreen>();
-	// 팝업 스택과, 각 팝업이 아래 팝업을 가리는지
+	// The popup stack, and whether each popup hides the one below.
 	private List<UIScreen> _popups = new List<UIScreen>();
 	private List<bool> _hideBelow = new List<bool>();
 
@@ -112,7 +112,7 @@ public class UIManager : MonoBehaviour {
 		return null;
 	}
 
-	// 사라진(씬이 바뀐) 것은 빼고, 가려진 것은 크기 0 으로: 가려진 동안 상태(OnEnable)는 그대로
+	// Drops what went with the scene; hidden ones are scaled to nothing, so they keep their state (no OnEnable).
 	private void refresh() {
 		for(int i = _popups.Count - 1; i >= 0; i--) {
 			if(_popups[i] == null) {

@@ -2,6 +2,6 @@ using UnityEngine;
 
 public class UISafearea {
 
-	// 안전 영역에 맞춘 해상도(정해지기 전에는 0)
+	// The resolution fitted to the safe area (zero until set).
 	public static Vector2 scaledResolution = Vector2.zero;
 }

@@ -1,15 +1,15 @@
 using UnityEngine;
 
-// 모든 팝업과 화면의 기본 클래스
+// The base of every popup and screen.
 public class UIScreen : MonoBehaviour {
 
 	[SerializeField] protected AudioClip _soundButton;
 
-	// 팝업을 열 때 UIManager 가 넘겨주는 값
+	// The value UIManager hands on when it opens the popup.
 	public virtual void setExtraValue(int extraValue) {
 	}
 
-	// 안드로이드 back 키: 기본은 닫기
+	// The Android back key: closes by default.
 	public virtual bool backkey() {
 		close();
 		return true;

@@ -25,13 +25,13 @@ public class UtilsBowl {
 		return value < min ? min : value > max ? max : value;
 	}
 
-	// 0..1 에서 처음엔 빠르고 끝에서 느려진다
+	// Fast at first, slow at the end, on 0..1.
 	public static float EaseOut(float t) {
 		t = CLAMP_NUM(0f, 1f, t);
 		return 1f - (1f - t) * (1f - t);
 	}
 
-	// 파일의 그림을 image 의 스프라이트로: 파일이 없거나 그림이 아니면 false
+	// The file's picture as image's sprite; false when the file is missing or not a picture.
 	public static bool loadTextureFromFile(ref Image image, string path) {
 		if(!File.Exists(path)) {
 			return false;

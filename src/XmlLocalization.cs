@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml.Linq;
 
-// Resources/Localization/<언어>.xml 의 문구(없는 언어는 en)
+// Texts from Resources/Localization/<language>.xml (en for a language not there).
 public class XmlLocalization {
 
 	private static Dictionary<int, string> _texts;
