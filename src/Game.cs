@@ -71,6 +71,7 @@ public class Game : MonoBehaviour {
 		_standing = rackSize;
 		addFrame();
 		ingameUI.reset();
+		ingameUI.resetForNextRound();
 		loadTemp();
 		ingameUI.setVisibleFrame(_frame);
 		_perfectGage.init();
