@@ -35,6 +35,11 @@ namespace UnityEngine
         public void Dispose()
         {
         }
+
+        public override string ToString()
+        {
+            return className;
+        }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

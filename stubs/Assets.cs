@@ -68,11 +68,9 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
@@ -177,11 +175,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             values[key] = value;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return values.ContainsKey(key);
         }
 
         public static void Save()

@@ -320,19 +320,6 @@ namespace UnityEngine
             go.destroyed = true;
             objects.Remove(go);
         }
-
-        internal static void destroy(Component c)
-        {
-            if (c is MonoBehaviour mb && mb.awoken)
-            {
-                mb.StopAllCoroutines();
-                if (mb.enabled && mb.gameObject.live)
-                    call(mb, "OnDisable");
-                call(mb, "OnDestroy");
-            }
-            c.destroyed = true;
-            c.gameObject.components.Remove(c);
-        }
     }
 
     public static class Time

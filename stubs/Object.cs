@@ -55,10 +55,6 @@ namespace UnityEngine
         {
             if (obj is GameObject go)
                 EngineLoop.destroy(go);
-            else if (obj is Component component && !(component is Transform))
-                EngineLoop.destroy(component);
-            else if (obj != null)
-                obj.destroyed = true;
         }
 
         public static void DontDestroyOnLoad(Object obj)
@@ -81,11 +77,9 @@ namespace UnityEngine
         // Copies a GameObject with its components and children (component fields are copied as they are).
         public static Object Instantiate(Object original, Transform parent)
         {
-            GameObject go = original as GameObject ?? ((Component)original).gameObject;
-            GameObject copy = clone(go, parent);
-            if (copy.activeInHierarchy)
-                EngineLoop.activate(copy);
-            return original is GameObject ? copy : copy.GetComponent(original.GetType());
+            GameObject copy = clone((GameObject)original, parent);
+            EngineLoop.activate(copy);
+            return copy;
         }
 
         private static GameObject clone(GameObject go, Transform parent)
@@ -293,7 +287,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return _parent; }
-            set { SetParent(value); }
         }
 
         public Transform root
@@ -304,11 +297,6 @@ namespace UnityEngine
         public int childCount
         {
             get { return children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
         }
 
         public IEnumerator GetEnumerator()
