@@ -95,10 +95,12 @@ public class CrossTests : PlayerTest
     }
 
     [Fact]
-    public void TextThatIsNotJsonStoresNothing()
+    public void TextThatIsEmptyOrNotJsonStoresNothing()
     {
         LaunchWith(1, "<html>not found</html>");
         Assert.Equal((0, false), (PlayerPrefs.GetInt("CDN_CROSS_CNT"), Shown("CrossPopup")));
+        LaunchWith(0, "");
+        Assert.Equal(0, PlayerPrefs.GetInt("CDN_CROSS_CNT"));
     }
 
     [Fact]

@@ -106,6 +106,7 @@ public class GameTests : PlayerTest
         Assert.True(Find("btnCamSkip").activeSelf);
         Run("click IngameUI skipCamMove", "wait 0.1");
         Assert.Equal(("1 FRAME", false), (TextOf("frameNotice", "txtFrame"), Find("btnCamSkip").activeSelf));
+        Assert.False(Find("stageAlert").activeSelf);
     }
 
     private static List<Score> Frames(params int[][] balls)
