@@ -24,10 +24,7 @@ public static class UnityPlayer
         AndroidSide.Register();
         _ = CrossManager.Instance;
         foreach (string send in sends)
-        {
-            string[] words = send.Split(' ', 3);
-            find(words[0])?.SendMessage(words[1], words.Length > 2 ? words[2] : null);
-        }
+            Run("send " + send, Console.Out);
         do
             EngineLoop.Frame(FrameTime);
         while (EngineLoop.WaitingForDownloads);
