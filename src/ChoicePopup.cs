@@ -60,7 +60,10 @@ public class ChoicePopup : UIScreen {
 				UIManager.Instance.changeScene("MainScene");
 				break;
 			case CHOICE_TYPE.RETRY:
-				File.Delete(Game.getTempPath(GameManager.Instance.gameMode));
+				string tempPath = Game.getTempPath(GameManager.Instance.gameMode);
+				if(tempPath != null) {
+					File.Delete(tempPath);
+				}
 				UIManager.Instance.changeScene(SceneManager.GetActiveScene().name);
 				break;
 		}

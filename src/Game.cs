@@ -217,7 +217,9 @@ public class Game : MonoBehaviour {
 		if(!frames[_frame].isOver()) {
 			if(_standing == 0) {
 				resetPins();
+				ingameUI.resetPinVisualizer();
 			}
+			ingameUI.showBoxSelect();
 			readyBall();
 			return;
 		}
@@ -380,7 +382,9 @@ public class Game : MonoBehaviour {
 		addFrame();
 
 		if(frames[_frame].isOver()) {
-			nextTurn();
+			if(!nextTurn()) {
+				endGame();
+			}
 			return;
 		}
 		int[] pinBitmask = System.Array.ConvertAll(values["pins"].Split(','), int.Parse);
@@ -395,6 +399,7 @@ public class Game : MonoBehaviour {
 		foreach(PinControl pins in _pinControls) {
 			pins.setPinBitmaskForTempsave(ref pinBitmask);
 		}
+		ingameUI.setPinVisualizer(pinBitmask[0]);
 	}
 	#endregion
 }

@@ -42,18 +42,20 @@ namespace bowling {
 			return pins.Count == 3 || (pins.Count == 2 && !isStrike && !isSpare);
 		}
 
-		// X for a full rack, / for the rest of one, - for none, else the count.
+		// X for a fresh rack's first ball clearing it, / for a later ball clearing the rest, - for none, else the count.
 		public string getMark(int ball) {
 			int standing = _rack;
+			bool isFreshRack = true;
 			string mark = string.Empty;
 			for(int i = 0; i <= ball; i++) {
 				int count = pins[i];
 				if(count == standing) {
-					mark = standing == _rack ? "X" : "/";
+					mark = isFreshRack ? "X" : "/";
 				} else {
 					mark = count == 0 ? "-" : count.ToString();
 				}
 				standing -= count;
+				isFreshRack = standing == 0;
 				if(standing == 0) {
 					standing = _rack;
 				}

@@ -1,4 +1,5 @@
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 public class ChoiceTests : PlayerTest
@@ -58,7 +59,7 @@ public class ChoiceTests : PlayerTest
         Run("click ChoicePopup ok");
         Assert.Equal(("GameScene", 2), (Scene, PlayerInfo.Instance.level));
         Assert.Equal(("X", "3"), (TextOf("stageUI", "p1frame1"), TextOf("stageUI", "p1frame2")));
-        Assert.False(Find("Pin 3").activeSelf);
+        Assert.False(Find("Pin 3").activeSelf || Under("stageUI", "pin3").GetComponent<UnityEngine.UI.Image>().enabled);
         Assert.True(Find("Pin 4").activeSelf);
         Run("wait 5.2");
         Throw("4 5");
@@ -75,15 +76,27 @@ public class ChoiceTests : PlayerTest
     }
 
     [Fact]
-    public void RetryStartsTheSameGameAgain()
+    public void AStageSavedAtItsLastNoticeEndsOnContinue()
     {
         BootMain(("ClearLevel", 3));
         StartStage(2);
-        Throw(AllPins);
-        Run("wait 1", "click IngameUI pause", "click PausePopup retry", "click ChoicePopup ok");
-        Assert.Equal(("GameScene", 2), (Scene, PlayerInfo.Instance.level));
-        Assert.Equal("", TextOf("stageUI", "p1frame1"));
+        for (int ball = 0; ball < 19; ball++)
+            Throw("");
+        Run("roll 1", "wait 0.5", "pause", "click PausePopup gotoMain", "click ChoicePopup ok");
+        Run("click MainMenuUI setStage", "click ChoicePopup ok", "wait 0.1");
+        Assert.Equal(("StageScene", 1), (Scene, PlayerInfo.Instance.getClearGrade(2)));
         Assert.False(File.Exists(TempStage));
+    }
+
+    [Fact]
+    public void RetryStartsA100PinGameAgain()
+    {
+        BootMain(("ClearLevel", 3));
+        Run("click MainMenuUI set100Pin", "wait 5.2");
+        Throw("1 2 3");
+        Run("wait 1.5", "click IngameUI pause", "click PausePopup retry", "click ChoicePopup ok");
+        Assert.Equal(("BonusScene", 1f), (Scene, Time.timeScale));
+        Assert.Equal("", TextOf("100PinUI", "p1frame1"));
     }
 
     [Fact]

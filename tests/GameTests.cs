@@ -13,6 +13,7 @@ public class GameTests : PlayerTest
         StartStage(1);
         for (int ball = 0; ball < 11; ball++)
             Throw(AllPins);
+        Assert.True(Under("stageUI", "pin1").GetComponent<UnityEngine.UI.Image>().enabled);
         Run("roll " + AllPins);
         Assert.Equal("X X X|300", TextOf("stageUI", "p1frame10"));
         Assert.Equal("STRIKE", TextOf("pinStateNotice", "txtState"));
@@ -31,6 +32,9 @@ public class GameTests : PlayerTest
         Assert.False(Find("Pin 1").activeSelf);
         Assert.True(Find("Pin 4").activeSelf);
         Assert.False(Under("stageUI", "pin2").GetComponent<UnityEngine.UI.Image>().enabled);
+        Run("click IngameUI pause");
+        Assert.True(Shown("PausePopup") && !Find("ballSelectButton").activeSelf);
+        Run("click PausePopup continueGame");
         Throw("4");
         Assert.Equal("3 1|4", TextOf("stageUI", "p1frame1"));
         Assert.Equal("1 PIN", TextOf("pinStateNotice", "txtState"));
@@ -126,12 +130,15 @@ public class GameTests : PlayerTest
         Assert.False(Frames(nine.Append(new[] { 7, 3 }).ToArray())[9].isOver());
         Assert.True(Frames(nine.Append(new[] { 7, 2 }).ToArray())[9].isOver());
         Assert.Equal(15, Frames(nine.Append(new[] { 10, 3, 2 }).ToArray())[9].total);
+        Score tenth = Frames(nine.Append(new[] { 10, 0, 10 }).ToArray())[9];
+        Assert.Equal("X - /", string.Join(" ", Enumerable.Range(0, 3).Select(tenth.getMark)));
     }
 
     [Fact]
     public void ASpareAddsTheNextBallAndAStrikeTheNextTwo()
     {
         Assert.Equal(new[] { 14, 20 }, Frames(new[] { 7, 3 }, new[] { 4, 2 }).Select(f => f.total));
+        Assert.Equal("/", Frames(new[] { 0, 10 })[0].getMark(1));
         Assert.Equal(new[] { -1, -1 }, Frames(new[] { 10 }, new[] { 4 }).Select(f => f.total));
         Assert.Equal(new[] { 17, 24 }, Frames(new[] { 10 }, new[] { 3, 4 }).Select(f => f.total));
     }
