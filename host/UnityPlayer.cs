@@ -114,7 +114,8 @@ public static class UnityPlayer
         return go;
     }
 
-    // A button press: the method of that name on the object's scripts (public, as a button's target is).
+    // A button press: the method of that name on the object's scripts, else on those of the object holding it
+    // (public, as a button's target is).
     private static void click(string name, string methodName, string arg, TextWriter output)
     {
         GameObject go = required(name, output);
@@ -126,23 +127,26 @@ public static class UnityPlayer
             output.WriteLine(name + ": the button is locked");
             return;
         }
-        foreach (MonoBehaviour script in go.GetComponentsInChildren<MonoBehaviour>().Where(s => s.gameObject == go))
+        for (Transform holder = go.transform; holder != null; holder = holder.parent)
         {
-            MethodInfo method = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length <= 1);
-            if (method == null)
-                continue;
-            ParameterInfo[] parameters = method.GetParameters();
-            object[] args = parameters.Length == 0 ? null : new[] { argument(parameters[0].ParameterType, arg, go) };
-            try
+            foreach (MonoBehaviour script in holder.GetComponentsInChildren<MonoBehaviour>().Where(s => s.transform == holder))
             {
-                method.Invoke(script, args);
+                MethodInfo method = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+                    .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length <= 1);
+                if (method == null)
+                    continue;
+                ParameterInfo[] parameters = method.GetParameters();
+                object[] args = parameters.Length == 0 ? null : new[] { argument(parameters[0].ParameterType, arg, go) };
+                try
+                {
+                    method.Invoke(script, args);
+                }
+                catch (TargetInvocationException e)
+                {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                }
+                return;
             }
-            catch (TargetInvocationException e)
-            {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-            }
-            return;
         }
         output.WriteLine(name + ": no script there has " + methodName);
     }
@@ -178,7 +182,12 @@ public static class UnityPlayer
         GameObject ball = required("Ball", output), pit = required("Pit", output);
         if (ball == null || pit == null)
             return;
-        if (!(bool)typeof(Game).GetField("_isBallReady", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Game.Instance))
+        if (Game.Instance.currentPlayer == (int)Game.Player.MULTI)
+        {
+            output.WriteLine("the opponent's ball: the computer throws it");
+            return;
+        }
+        if (!ball.GetComponent<BallControl>().throwBall())
         {
             output.WriteLine("the ball can't be thrown now");
             return;

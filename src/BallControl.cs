@@ -3,6 +3,8 @@ using UnityEngine;
 // The ball: back in place for each throw, its trigger sized for the ball of the player throwing.
 public class BallControl : MonoBehaviour {
 
+	[SerializeField] private SubCameraController _subCamera;
+
 	private Vector3 _startPosition;
 
 	void Awake() {
@@ -24,6 +26,18 @@ public class BallControl : MonoBehaviour {
 		transform.localPosition = _startPosition;
 		GetComponent<BallPower>().reset();
 		changedBall(0);
+		_subCamera.reset();
+	}
+
+	// The throw that the ball's touch input makes: refused, with the control-disabled image blinking,
+	// while the ball can't be thrown; else the sub camera follows the ball.
+	public bool throwBall() {
+		if(!Game.Instance.isBallReady) {
+			Game.Instance.ingameUI.controlDisableAlert();
+			return false;
+		}
+		_subCamera.setLookAt(true);
+		return true;
 	}
 
 	public void stopBall() {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using bowling;
@@ -42,6 +43,8 @@ public class Game : MonoBehaviour {
 	private int _standing;
 	private int _bonusTotalPin;
 	private bool _isBallReady;
+	// Pins marked by the BONUS_PIN item, still standing.
+	private int _bonusPinBitmask;
 
 	void Awake() {
 		Instance = this;
@@ -140,6 +143,10 @@ public class Game : MonoBehaviour {
 		return count;
 	}
 
+	public bool isBallReady {
+		get { return _isBallReady; }
+	}
+
 	public int getBonusTotalPin() {
 		return _bonusTotalPin;
 	}
@@ -154,7 +161,67 @@ public class Game : MonoBehaviour {
 		_isBallReady = true;
 		if(GameManager.Instance.gameMode == GameManager.GameModeType.MULTI) {
 			_multiTimer.startCheck();
+			if(currentPlayer == (int)Player.MULTI && GameManager.Instance.isComputer) {
+				StartCoroutine(computerThrow());
+			}
 		}
+	}
+
+	// The computer plays its ball on this device, after a short wait and through the player's throw:
+	// the ball meets a random choice of the standing pins, then the pit.
+	private IEnumerator computerThrow() {
+		yield return new WaitForSeconds(2f);
+		if(!_ball.throwBall()) {
+			yield break;
+		}
+		foreach(PinControl pins in _pinControls) {
+			foreach(Pin pin in pins.GetComponentsInChildren<Pin>()) {
+				if(Random.Range(0, 2) == 1) {
+					_ball.gameObject.SendMessage("OnTriggerEnter", pin.GetComponent<Collider>());
+				}
+			}
+		}
+		endBall();
+	}
+
+	// An item from the item box, spent on this frame.
+	public void useItem(Def.ITEM_TYPE type) {
+		PlayerInfo info = PlayerInfo.Instance;
+		switch(type) {
+			case Def.ITEM_TYPE.SIZE_UP:
+				info.Item_SizeUp--;
+				foreach(PinControl pins in _pinControls) {
+					pins.setScale(1.5f);
+				}
+				break;
+			case Def.ITEM_TYPE.NO_GUTTER:
+				info.Item_NoGutter--;
+				break;
+			case Def.ITEM_TYPE.BONUS_PIN:
+				info.Item_BonusPin--;
+				// Three of the standing pins.
+				for(int marked = 0; marked < 3;) {
+					int pin = 1 << Random.Range(0, rackSize);
+					if((_bonusPinBitmask & pin) == 0) {
+						_bonusPinBitmask |= pin;
+						marked++;
+					}
+				}
+				foreach(PinControl pins in _pinControls) {
+					pins.setBonusPin(_bonusPinBitmask);
+				}
+				ingameUI.setPinVisualizerBonusPin(_bonusPinBitmask);
+				break;
+			case Def.ITEM_TYPE.TWIN_BALL:
+				info.Item_TwinBall--;
+				break;
+			case Def.ITEM_TYPE.GHOST_BALL:
+				info.Item_GhostBall--;
+				_ball.gameObject.layer = LayerMask.NameToLayer("GhostBall");
+				break;
+		}
+		ingameUI.disableItemButton(type);
+		ingameUI.showBoxSelect();
 	}
 
 	// The ball has dropped into the pit: count the pins, score them, show the notice.
@@ -178,6 +245,11 @@ public class Game : MonoBehaviour {
 			pinBitmask |= pins.organizationPin(out count);
 			clearCount += count;
 		}
+		// Each bonus pin cleared pays its chips.
+		for(int bonusCleared = _bonusPinBitmask & ~pinBitmask; bonusCleared != 0; bonusCleared &= bonusCleared - 1) {
+			PlayerInfo.Instance.Gold += GameManager.Instance.bonusRewardChip;
+		}
+		_bonusPinBitmask &= pinBitmask;
 		int standing = rackSize - clearCount;
 		int cleared = _standing - standing;
 		_standing = standing;
@@ -228,6 +300,7 @@ public class Game : MonoBehaviour {
 			return;
 		}
 		resetPins();
+		_ball.gameObject.layer = LayerMask.NameToLayer("Ball");
 		ingameUI.resetForNextRound();
 		ingameUI.resetPinVisualizer();
 		ingameUI.setVisibleFrame(_frame);
@@ -262,8 +335,11 @@ public class Game : MonoBehaviour {
 	private void resetPins() {
 		foreach(PinControl pins in _pinControls) {
 			pins.resetPin();
+			pins.setScale(1f);
+			pins.setBonusPin(0);
 		}
 		_standing = rackSize;
+		_bonusPinBitmask = 0;
 	}
 
 	private void endGame() {

@@ -138,5 +138,11 @@ namespace UnityEngine
 
     public static class Random
     {
+        private static readonly System.Random _random = new System.Random();
+
+        public static int Range(int minInclusive, int maxExclusive)
+        {
+            return _random.Next(minInclusive, maxExclusive);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using bowling;
@@ -111,6 +112,62 @@ public class GameTests : PlayerTest
         Run("click IngameUI skipCamMove", "wait 0.1");
         Assert.Equal(("1 FRAME", false), (TextOf("frameNotice", "txtFrame"), Find("btnCamSkip").activeSelf));
         Assert.False(Find("stageAlert").activeSelf);
+    }
+
+    [Fact]
+    public void AThrowIsRefusedUntilTheBallIsReadyAndTheSubCameraFollowsIt()
+    {
+        BootMain(("ClearLevel", 3));
+        Run("click MainMenuUI setStage", "click stageButton2 startGame", "wait 1");
+        Assert.Contains("can't be thrown", Run("roll 1"));
+        Assert.True(Find("imgControlDisabled").GetComponent<UnityEngine.UI.Image>().enabled);
+        Run("wait 4.2", "roll 1");
+        Assert.NotEqual(Vector3.zero, Find("SubCamera").transform.localEulerAngles);
+        Run("wait 1.6");
+        Assert.Equal(Vector3.zero, Find("SubCamera").transform.localEulerAngles);
+    }
+
+    private static void WaitUntil(Func<bool> condition)
+    {
+        for (int i = 0; i < 300 && !condition(); i++)
+            Run("wait 0.1");
+        Assert.True(condition());
+    }
+
+    [Fact]
+    public void TheComputerThrowsItsOwnBallsToTheEndOfAMultiGame()
+    {
+        BootMain(("ClearLevel", 1));
+        PlayerInfo.Instance.Gold = 1000;
+        Run("click MainMenuUI setMulti", "click bet100 onClick", "multi Bob US", "wait 7");
+        for (int ball = 0; ball < 12; ball++)
+        {
+            WaitUntil(() => Game.Instance.isBallReady && Game.Instance.currentPlayer == 1);
+            Throw(AllPins);
+            if (ball == 0)
+                Assert.Contains("the computer throws it", Run("wait 1.5", "roll 1"));
+        }
+        WaitUntil(() => TextOf("multiUI", "p2frame10").Contains('|'));
+        Assert.All(Enumerable.Range(1, 10), f => Assert.Matches(@"^[-X/0-9 ]+\|\d+$", TextOf("multiUI", "p2frame" + f)));
+        Run("wait 1.6");
+        Assert.Equal(("MainScene", 1100L), (Scene, PlayerInfo.Instance.Gold));
+    }
+
+    [Fact]
+    public void AnItemIsSpentOnItsFrame()
+    {
+        BootMain(("ClearLevel", 3), ("Item_BonusPin", 1), ("Item_SizeUp", 2));
+        StartStage(2);
+        Run("click IngameUI showItemBox", "click bonusPin useItem", "click IngameUI showItemBox", "click sizeUp useItem");
+        Assert.Equal((0, 1), (PlayerInfo.Instance.Item_BonusPin, PlayerInfo.Instance.Item_SizeUp));
+        Assert.False(Under("itemBox", "sizeUp").GetComponent<UnityEngine.UI.Button>().interactable);
+        Assert.Equal(3, Enumerable.Range(1, 10).Count(p => SpriteOf("stageUI", "pin" + p) == "sprBonusPin"));
+        Assert.Equal(1.5f, Find("Pin 1").transform.localScale.x);
+        Throw(AllPins);
+        Assert.Equal(30L, PlayerInfo.Instance.Gold);
+        Throw(AllPins);
+        Assert.Equal((1f, 30L), (Find("Pin 1").transform.localScale.x, PlayerInfo.Instance.Gold));
+        Assert.True(Under("itemBox", "sizeUp").GetComponent<UnityEngine.UI.Button>().interactable);
     }
 
     private static List<Score> Frames(params int[][] balls)
