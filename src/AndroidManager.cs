@@ -65,12 +65,18 @@ public class AndroidManager
 
     public string getNationalCode()
     {
-        return "none";
+        using (AndroidJavaClass crossClass = new AndroidJavaClass("com.velrovo.util.CrossManager"))
+        {
+            return crossClass.CallStatic<string>("cross_getCountry");
+        }
     }
 
     public string getLanguageCode()
     {
-        return "en";
+        using (AndroidJavaClass crossClass = new AndroidJavaClass("com.velrovo.util.CrossManager"))
+        {
+            return crossClass.CallStatic<string>("cross_getLanguage");
+        }
     }
 
     public string getUUID()

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public struct BallData
 {
@@ -9,9 +10,9 @@ public struct BallData
 
     public BallData(string triggerSizeData, string bonusTriggerSizeData, string forceData)
     {
-        triggerSize = float.Parse(triggerSizeData);
-        bonusTriggerSize = float.Parse(bonusTriggerSizeData);
-        force = float.Parse(forceData);
+        triggerSize = float.Parse(triggerSizeData, CultureInfo.InvariantCulture);
+        bonusTriggerSize = float.Parse(bonusTriggerSizeData, CultureInfo.InvariantCulture);
+        force = float.Parse(forceData, CultureInfo.InvariantCulture);
     }
 }
 

@@ -88,6 +88,7 @@ public class CrossPopup : UIScreen {
     public void OnClick() {
         int idx = CrossManager.Instance.getCrossIndex() - 1;
         string packn = CrossManager.Instance.getCrossPackage(idx);
+        Application.OpenURL("market://details?id=" + packn);
 
         if (!checkPopupProcess()) {
             close();

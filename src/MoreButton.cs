@@ -8,4 +8,9 @@ public class MoreButton : MonoBehaviour {
 	public Image _imgIcon;
 	public Image _imgGotIt;
 	public string packageInfo;
+
+	// The game's store page.
+	public void OnClick() {
+		Application.OpenURL("market://details?id=" + packageInfo);
+	}
 }

@@ -78,6 +78,7 @@ public class UIMain : UIScreen {
 
 		if(!GameManager.Instance.isCheckSpecialPackage){
 			GameManager.Instance.isCheckSpecialPackage = true;
+			UIManager.Instance.showPopup("SpecialShopPopup",0,true);
 		}
 		
 		// 출석체크

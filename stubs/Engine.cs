@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -129,7 +128,19 @@ namespace UnityEngine
             while (!done)
             {
                 IEnumerator top = _stack.Peek();
-                if (!top.MoveNext())
+                bool moved;
+                try
+                {
+                    moved = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    // Logged as an error; the coroutine ends, as in Unity.
+                    Debug.LogError(e);
+                    done = true;
+                    return;
+                }
+                if (!moved)
                 {
                     _stack.Pop();
                     done = _stack.Count == 0;
@@ -204,13 +215,13 @@ namespace UnityEngine
                     call(mb, methodName, value);
         }
 
-        // Ends everything: all objects (kept ones too), time, input and cached PlayerPrefs, as at a fresh launch.
+        // Ends everything: all objects (kept ones too, and those that their OnDisable or OnDestroy makes), time,
+        // input and cached PlayerPrefs, as at a fresh launch.
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray())
-                if (go.transform.parent == null)
-                    destroy(go);
-            objects.Clear();
+            while (objects.Count > 0)
+                foreach (GameObject go in objects.ToArray())
+                    destroy(go.transform.root.gameObject);
             Time.timeScale = 1f;
             Time.time = Time.timeSinceLevelLoad = Time.deltaTime = 0f;
             Input.endFrame();
@@ -238,6 +249,7 @@ namespace UnityEngine
         }
 
         // Calls a message by name, private methods included; a method with one parameter gets the value.
+        // An exception is logged as an error and the rest goes on, as in Unity.
         internal static void call(MonoBehaviour mb, string name, object value = null)
         {
             MethodInfo method = find(mb.GetType(), name, 0);
@@ -252,7 +264,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                Debug.LogError(e.InnerException);
             }
         }
 
@@ -389,6 +401,12 @@ namespace UnityEngine
         public static bool isQuitting
         {
             get { return hasQuit; }
+        }
+
+        // No store or browser here: the address is logged.
+        public static void OpenURL(string url)
+        {
+            Debug.Log("Application.OpenURL " + url);
         }
 
         public static void Quit()

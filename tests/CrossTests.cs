@@ -74,7 +74,7 @@ public class CrossTests : PlayerTest
         Assert.Equal(2, PlayerPrefs.GetInt("CDN_CROSS_CNT"));
         Assert.Equal("banner1", SpriteOf("CrossPopup", "imgButton"));
         Assert.Equal(new Vector2(720, 1280), Under("CrossPopup", "imgButton").GetComponent<RectTransform>().sizeDelta);
-        Run("key escape");
+        Assert.Contains("market://details?id=com.example.one", Logged(() => Run("click CrossPopup OnClick")));
         Assert.Equal("banner2", SpriteOf("CrossPopup", "imgButton"));
         Run("key escape");
         Assert.False(Shown("CrossPopup"));
@@ -101,6 +101,8 @@ public class CrossTests : PlayerTest
         Assert.Equal((0, false), (PlayerPrefs.GetInt("CDN_CROSS_CNT"), Shown("CrossPopup")));
         LaunchWith(0, "");
         Assert.Equal(0, PlayerPrefs.GetInt("CDN_CROSS_CNT"));
+        Assert.Contains("[error]", Logged(() => LaunchWith(1, "{\"notilistcnt\": 1}")));
+        Assert.Equal(("MainScene", 0), (Scene, PlayerPrefs.GetInt("CDN_CROSS_CNT")));
     }
 
     [Fact]
@@ -121,6 +123,7 @@ public class CrossTests : PlayerTest
         Assert.Equal(Enumerable.Range(1, 12).Select(i => "icon" + i), buttons.Select(b => b._imgIcon.sprite.name));
         Assert.Equal(new[] { false, true, false }, buttons.Take(3).Select(b => b._imgGotIt.enabled));
         Assert.True(buttons[1]._imgIcon.color.a < 1 && buttons[0]._imgIcon.color.a == 1);
+        Assert.Contains("market://details?id=com.example.g1", Logged(() => Run("click more1 OnClick")));
         Run("key escape");
         Assert.Equal("MainScene", Scene);
     }

@@ -5,14 +5,17 @@ using Xunit;
 public class MenuTests : PlayerTest
 {
     [Fact]
-    public void AgreeingToBothTermsLeadsToTheMainMenu()
+    public void AgreeingToBothTermsLeadsToTheMainMenuInTheDeviceLanguage()
     {
+        string lang = System.Environment.GetEnvironmentVariable("LANG");
+        System.Environment.SetEnvironmentVariable("LANG", "ko_KR.UTF-8");
         UnityPlayer.Boot(new string[0]);
+        System.Environment.SetEnvironmentVariable("LANG", lang);
         Assert.Equal("AgreeScene", Scene);
         Run("click AgreeScene agreeUse", "wait 1.1");
         Assert.Equal("AgreeScene", Scene);
         Run("click AgreeScene agreeInfo", "wait 1.1");
-        Assert.Equal("MainScene", Scene);
+        Assert.Equal(("MainScene", "sprTitleKo"), (Scene, SpriteOf("MainMenuUI", "imgTitle")));
         Assert.True(PlayerInfo.Instance.isAgreeInfo);
     }
 
@@ -118,6 +121,15 @@ public class MenuTests : PlayerTest
         BootMain();
         Run("click MainMenuUI set100Pin");
         Assert.Equal(("BonusScene", GameManager.GameModeType.PIN_100), (Scene, GameManager.Instance.gameMode));
+    }
+
+    [Fact]
+    public void TheSpecialPackageIsOfferedOnTheFirstMainMenuOfARun()
+    {
+        BootMain();
+        Assert.True(Shown("SpecialShopPopup"));
+        Run("click SpecialShopPopup OnClick", "click MainMenuUI setOffline", "wait 5", "pause", "click PausePopup gotoMain", "click ChoicePopup ok");
+        Assert.Equal(("MainScene", false), (Scene, Shown("SpecialShopPopup")));
     }
 
     [Fact]

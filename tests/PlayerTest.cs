@@ -48,6 +48,23 @@ public abstract class PlayerTest : IDisposable
         return output.ToString();
     }
 
+    // What the game logs (Debug.Log, Debug.LogError) while it does this.
+    protected static string Logged(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
+    }
+
     protected static string Scene
     {
         get { return SceneManager.GetActiveScene().name; }
