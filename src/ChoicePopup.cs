@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
-using System.IO;
 
 // A yes/no choice: each type has its message and what OK does.
 public class ChoicePopup : UIScreen {
@@ -60,10 +59,7 @@ public class ChoicePopup : UIScreen {
 				UIManager.Instance.changeScene("MainScene");
 				break;
 			case CHOICE_TYPE.RETRY:
-				string tempPath = Game.getTempPath(GameManager.Instance.gameMode);
-				if(tempPath != null) {
-					File.Delete(tempPath);
-				}
+				Game.deleteTemp(GameManager.Instance.gameMode);
 				UIManager.Instance.changeScene(SceneManager.GetActiveScene().name);
 				break;
 		}
@@ -75,10 +71,10 @@ public class ChoicePopup : UIScreen {
 		close();
 
 		if(_type == CHOICE_TYPE.CONTINUE_STAGE) {
-			File.Delete(Game.getTempPath(GameManager.GameModeType.STAGE));
+			Game.deleteTemp(GameManager.GameModeType.STAGE);
 			UIManager.Instance.changeScene("StageScene");
 		} else if(_type == CHOICE_TYPE.CONTINUE_OFFLINE) {
-			File.Delete(Game.getTempPath(GameManager.GameModeType.OFFLINE));
+			Game.deleteTemp(GameManager.GameModeType.OFFLINE);
 			UIManager.Instance.changeScene("GameScene");
 		}
 	}

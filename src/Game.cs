@@ -246,8 +246,12 @@ public class Game : MonoBehaviour {
 			clearCount += count;
 		}
 		// Each bonus pin cleared pays its chips.
-		for(int bonusCleared = _bonusPinBitmask & ~pinBitmask; bonusCleared != 0; bonusCleared &= bonusCleared - 1) {
-			PlayerInfo.Instance.Gold += GameManager.Instance.bonusRewardChip;
+		int bonusCleared = 0;
+		for(int bonusPins = _bonusPinBitmask & ~pinBitmask; bonusPins != 0; bonusPins &= bonusPins - 1) {
+			bonusCleared++;
+		}
+		if(bonusCleared > 0) {
+			PlayerInfo.Instance.Gold += bonusCleared * GameManager.Instance.bonusRewardChip;
 		}
 		_bonusPinBitmask &= pinBitmask;
 		int standing = rackSize - clearCount;
@@ -345,10 +349,7 @@ public class Game : MonoBehaviour {
 	private void endGame() {
 		GameManager game = GameManager.Instance;
 		PlayerInfo info = PlayerInfo.Instance;
-		string tempPath = getTempPath(game.gameMode);
-		if(tempPath != null) {
-			File.Delete(tempPath);
-		}
+		deleteTemp(game.gameMode);
 		int myScore = getTotal(1);
 
 		if(game.gameMode == GameManager.GameModeType.STAGE && game.isBonusStage) {
@@ -387,6 +388,14 @@ public class Game : MonoBehaviour {
 			return string.Format("{0}{1}", Application.persistentDataPath, "/temp_offline.dat");
 		}
 		return null;
+	}
+
+	// The mode's saved game is gone (a mode without one has nothing to delete).
+	public static void deleteTemp(GameManager.GameModeType mode) {
+		string path = getTempPath(mode);
+		if(path != null) {
+			File.Delete(path);
+		}
 	}
 
 	// One "name=value" a line.

@@ -56,7 +56,7 @@ namespace bowling {
 				}
 				standing -= count;
 				isFreshRack = standing == 0;
-				if(standing == 0) {
+				if(isFreshRack) {
 					standing = _rack;
 				}
 			}
