@@ -66,6 +66,7 @@ public static class UnityPlayer
                 break;
             case "multi":
                 GameManager.Instance.gameMode = GameManager.GameModeType.MULTI;
+                GameManager.Instance.isBonusStage = false;
                 GameManager.Instance.enemyName = words[1];
                 GameManager.Instance.enemyNational = words[2];
                 GameManager.Instance.isComputer = true;

@@ -139,15 +139,18 @@ public class GameTests : PlayerTest
     {
         BootMain(("ClearLevel", 1));
         PlayerInfo.Instance.Gold = 1000;
+        GameManager.Instance.isBonusStage = true; // as a bonus stage left for the main menu leaves it
         Run("click MainMenuUI setMulti", "click bet100 onClick", "multi Bob US", "wait 7");
-        for (int ball = 0; ball < 12; ball++)
+        Assert.Equal((true, false), (Shown("multiUI"), Shown("bonusUI")));
+        for (int ball = 0; ball < 13; ball++)
         {
             WaitUntil(() => Game.Instance.isBallReady && Game.Instance.currentPlayer == 1);
-            Throw(AllPins);
-            if (ball == 0)
+            Throw(ball == 0 ? "1 2 3" : ball == 1 ? "4 5 6 7 8 9 10" : AllPins);
+            if (ball == 1)
                 Assert.Contains("the computer throws it", Run("wait 1.5", "roll 1"));
         }
         WaitUntil(() => TextOf("multiUI", "p2frame10").Contains('|'));
+        Assert.StartsWith("3 /|", TextOf("multiUI", "p1frame1"));
         Assert.All(Enumerable.Range(1, 10), f => Assert.Matches(@"^[-X/0-9 ]+\|\d+$", TextOf("multiUI", "p2frame" + f)));
         Run("wait 1.6");
         Assert.Equal(("MainScene", 1100L), (Scene, PlayerInfo.Instance.Gold));
