@@ -128,6 +128,7 @@ public class SlidePopup : UIScreen {
 		if(_closeAble == false) {
 			return;
 		}
+		_closeAble = false;
 		StartCoroutine(slideOut());
 	}
 	

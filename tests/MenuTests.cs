@@ -87,7 +87,12 @@ public class MenuTests : PlayerTest
     public void SlideMenuMultiplayOpensBettingOnceAStageIsCleared()
     {
         BootMain();
-        Run("click MainMenuUI showSlide", "wait 0.3", "click SlidePopup multiplay");
+        RectTransform panel = Under("SlidePopup", "panel").GetComponent<RectTransform>();
+        Run("click MainMenuUI showSlide", "wait 0.3", "click SlidePopup closePopup", "wait 0.1");
+        float slidOut = panel.anchoredPosition.x;
+        Run("click SlidePopup closePopup");
+        Assert.True(panel.anchoredPosition.x > slidOut);
+        Run("wait 0.3", "click MainMenuUI showSlide", "wait 0.3", "click SlidePopup multiplay");
         Assert.False(Shown("BettingPopup"));
         PlayerInfo.Instance.clearLevel = 1;
         Run("click SlidePopup multiplay");
