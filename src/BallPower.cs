@@ -4,6 +4,7 @@ using System.Collections.Generic;
 public class BallPower : MonoBehaviour
 {
     List<GameObject> _contactList = new List<GameObject>();
+    int _ballType;
 
     void OnTriggerEnter(Collider other)
     {
@@ -15,7 +16,7 @@ public class BallPower : MonoBehaviour
 
         Game.Instance._ball.stopBall();
 
-        float power = Ball.data[PlayerInfo.Instance.equipBall].force;
+        float power = Ball.data[_ballType].force;
 
         other.gameObject.GetComponent<Rigidbody>().AddExplosionForce(power, transform.position + new Vector3(0, 2, 0), 10.0f);
 
@@ -29,6 +30,7 @@ public class BallPower : MonoBehaviour
 
     public void onChangeBall(int ballType)
     {
+        _ballType = ballType;
         if (GameManager.Instance.isBonusStage || GameManager.Instance.gameMode == GameManager.GameModeType.PIN_100)
             GetComponent<SphereCollider>().radius = Ball.data[ballType].bonusTriggerSize;
         else
