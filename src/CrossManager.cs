@@ -421,15 +421,18 @@ public class CrossManager : MonoBehaviour {
 
         WWW www = new WWW(url);
         yield return www;
-        if (www.size == 0)
-        {
-            yield break;
+        try {
+            if (www.size == 0)
+            {
+                yield break;
+            }
+            byte[] imgbytes = www.bytes;
+
+            File.WriteAllBytes(Application.persistentDataPath + url.Substring(url.LastIndexOf('/')), imgbytes);
         }
-        byte[] imgbytes = www.bytes;
-
-        File.WriteAllBytes(Application.persistentDataPath + url.Substring(url.LastIndexOf('/')), imgbytes);
-
-        www.Dispose();
+        finally {
+            www.Dispose();
+        }
         www = null;
 
         yield return null;
@@ -586,7 +589,7 @@ public class CrossManager : MonoBehaviour {
             toppic = string.Format("notion_{0}", "en");
         }
 
-        if (getNotiRegEnd()) { // 의도적으로 주제 신청 처리
+        if (!getNotiRegEnd()) { // 최초 실행 시 주제 신청 처리
 
             setNotiRegEnd(true);
             setNotiOn(true);
@@ -600,7 +603,7 @@ public class CrossManager : MonoBehaviour {
                 cross_toast(str_setnoti);
             }
         }
-        else if (getNotiRegEnd() && toppic.Equals(getNotiOnLang())) {
+        else if (getNotiRegEnd() && !toppic.Equals(getNotiOnLang())) {
 
             // 현재 언어의 토픽으로만 공지 받아야 할 경우
 
