@@ -6,7 +6,7 @@ public class AttendancePopup : UIScreen
     {
         System.DateTime dateTime = System.DateTime.Today;
 
-        int today = dateTime.Year * 365 + dateTime.DayOfYear;
+        int today = (int)(dateTime.Ticks / System.TimeSpan.TicksPerDay);
         PlayerInfo.Instance.attendanceDay = today;
 
         PlayerInfo.Instance.Diamond++;

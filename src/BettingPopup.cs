@@ -54,7 +54,8 @@ public class BettingPopup : UIScreen
     {
         if (isEnable == false)
         {
-            StartCoroutine(autoRestoreBtn());
+            StopCoroutine("autoRestoreBtn");
+            StartCoroutine("autoRestoreBtn");
         }
 
         for (int i = 0; i < _btnList.Length; i++)

@@ -82,10 +82,10 @@ public class MultiStartPopup : UIScreen {
 		while (true) {
 			time += Time.deltaTime;
 			percent = time / 0.5f;
-			bettingMoney = (long)Mathf.Lerp(GameManager.Instance.bettingPrice, 0L, percent);
+			bettingMoney = (long)(GameManager.Instance.bettingPrice * (1.0 - Mathf.Clamp01(percent)));
 			_myBet.text = UtilsBowl.getLongNumberUnit(bettingMoney);
 			_enemyBet.text = _myBet.text;
-			totalMoney = (long)Mathf.Lerp(0f, GameManager.Instance.bettingPrice*2L, percent);
+			totalMoney = (long)(GameManager.Instance.bettingPrice*2L * (double)Mathf.Clamp01(percent));
 			_totalBet.text = UtilsBowl.getLongNumberUnit(totalMoney);
 			if (time >= 0.5f) {
 				break;

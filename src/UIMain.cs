@@ -83,9 +83,9 @@ public class UIMain : UIScreen {
 		
 		// 출석체크
 		DateTime today = DateTime.Today;
-		// attendanceDay must be stored on this same Year*365+DayOfYear scale. The popup shows
+		// attendanceDay must be stored on this same scale, days since 0001-01-01. The popup shows
 		// while the stored number is below today's.
-		int todayNum = today.Year*365+today.DayOfYear;
+		int todayNum = (int)(today.Ticks/TimeSpan.TicksPerDay);
 		
 		if(PlayerInfo.Instance.attendanceDay < todayNum){
 			UIManager.Instance.showPopup("AttendancePopup",0,true);
