@@ -59,11 +59,11 @@ public class Game : MonoBehaviour {
 	void Start() {
 		GameManager.GameModeType mode = GameManager.Instance.gameMode;
 		if(mode == GameManager.GameModeType.MULTI) {
-			_players = new int[] { 1, (int)Player.MULTI };
+			_players = new int[] { (int)Player.SINGLE, (int)Player.MULTI };
 		} else if(mode == GameManager.GameModeType.OFFLINE) {
-			_players = new int[] { 1, 2 };
+			_players = new int[] { (int)Player.SINGLE, 2 };
 		} else {
-			_players = new int[] { 1 };
+			_players = new int[] { (int)Player.SINGLE };
 		}
 		foreach(int player in _players) {
 			_scores[player] = new List<Score>();
@@ -350,7 +350,7 @@ public class Game : MonoBehaviour {
 		GameManager game = GameManager.Instance;
 		PlayerInfo info = PlayerInfo.Instance;
 		deleteTemp(game.gameMode);
-		int myScore = getTotal(1);
+		int myScore = getTotal((int)Player.SINGLE);
 
 		if(game.gameMode == GameManager.GameModeType.STAGE && game.isBonusStage) {
 			info.clearBonusLevel = System.Math.Max(info.clearBonusLevel, info.level);

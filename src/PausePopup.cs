@@ -38,10 +38,10 @@ public class PausePopup : UIScreen {
 
 		if (GameManager.Instance.gameMode == GameManager.GameModeType.MULTI) {
 			// 멀티 플레이의 경우
-			UIManager.Instance.showPopup ("ChoicePopup", 5, false);
+			UIManager.Instance.showPopup ("ChoicePopup", (int)ChoicePopup.CHOICE_TYPE.MULTI_EXIT, false);
 		} else {
 			// 그 외 경우
-			UIManager.Instance.showPopup ("ChoicePopup", 8, false);
+			UIManager.Instance.showPopup ("ChoicePopup", (int)ChoicePopup.CHOICE_TYPE.GOTO_MAIN, false);
 		}
 	}
 
@@ -62,9 +62,9 @@ public class PausePopup : UIScreen {
 	public void retry() {
 		SoundManager.PlaySound (_soundButton, 1f);
 		if (GameManager.Instance.gameMode == GameManager.GameModeType.MULTI) {
-			UIManager.Instance.showPopup ("ChoicePopup", 5, false);
+			UIManager.Instance.showPopup ("ChoicePopup", (int)ChoicePopup.CHOICE_TYPE.MULTI_EXIT, false);
 		} else {
-			UIManager.Instance.showPopup ("ChoicePopup", 9, false);
+			UIManager.Instance.showPopup ("ChoicePopup", (int)ChoicePopup.CHOICE_TYPE.RETRY, false);
 		}
 	}
 

@@ -37,7 +37,7 @@ public class PerfectGageManager : MonoBehaviour {
 			_iconList.Add(obj.GetComponent<Image>());
 		}
 
-		setPerfectGage(Game.Instance.getStrikeCount (1));
+		setPerfectGage(Game.Instance.getStrikeCount ((int)Game.Player.SINGLE));
 	}
 
 	public void setPerfectGage(int strikeCount) {

@@ -46,9 +46,9 @@ public class ShopButton : MonoBehaviour {
 			if(_payType == Def.PAY_TYPE.DIAMOND) {
 				if(_price > PlayerInfo.Instance.Diamond) {
 					if(_isIngameButton) {
-						UIManager.Instance.showPopup("ChoicePopup", 3);
+						UIManager.Instance.showPopup("ChoicePopup", (int)ChoicePopup.CHOICE_TYPE.DIAMOND_LACK_ALERT_INGAME);
 					} else {
-						UIManager.Instance.showPopup("ChoicePopup", 1);
+						UIManager.Instance.showPopup("ChoicePopup", (int)ChoicePopup.CHOICE_TYPE.DIAMOND_LACK_ALERT);
 					}
 					return;
 				}
@@ -57,9 +57,9 @@ public class ShopButton : MonoBehaviour {
 			} else {
 				if(_price > PlayerInfo.Instance.Gold) {
 					if(_isIngameButton) {
-						UIManager.Instance.showPopup("ChoicePopup", 4);
+						UIManager.Instance.showPopup("ChoicePopup", (int)ChoicePopup.CHOICE_TYPE.CHIP_LACK_ALERT_UPGRADABLE);
 					} else {
-						UIManager.Instance.showPopup("ChoicePopup", 2);
+						UIManager.Instance.showPopup("ChoicePopup", (int)ChoicePopup.CHOICE_TYPE.CHIP_LACK_ALERT);
 					}
 					return;
 				}

@@ -14,7 +14,7 @@ public class TurnNoticeManager : MonoBehaviour {
 
 	public void setTurnNotice(int player) {
 		if(GameManager.Instance.gameMode == GameManager.GameModeType.MULTI) {
-			if(Game.Instance.currentPlayer == 1) {
+			if(Game.Instance.currentPlayer == (int)Game.Player.SINGLE) {
 				closePopup();
 				return;
 			}

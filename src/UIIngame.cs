@@ -143,7 +143,7 @@ public class UIIngame : UIScreen {
 		if(isPause && !UIManager.Instance.isAlreadyPopup() ){
 			// 일시정지
 			if(GameManager.Instance.gameMode == GameManager.GameModeType.MULTI){
-				UIManager.Instance.showPopup("AlertPopup",0,false);
+				UIManager.Instance.showPopup("AlertPopup",(int)AlertPopup.ALERT_TYPE.NETWORK_DISCONNECT,false);
 			}else{
 				UIManager.Instance.showPopup("PausePopup",0,true);
 			}

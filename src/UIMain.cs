@@ -221,10 +221,10 @@ public class UIMain : UIScreen {
 
 		// stage 진행 중인지 체크
 		string path = string.Format ("{0}{1}", Application.persistentDataPath, "/temp_stage.dat"); //ios case
-		// A temp_stage.dat in persistentDataPath means a stage in progress. ChoicePopup gets 6
-		// here and 7 for the offline save.
+		// A temp_stage.dat in persistentDataPath means a stage in progress, which ChoicePopup offers
+		// to continue.
 		if(File.Exists(path)){
-			UIManager.Instance.showPopup("ChoicePopup",6,false);
+			UIManager.Instance.showPopup("ChoicePopup",(int)ChoicePopup.CHOICE_TYPE.CONTINUE_STAGE,false);
 		}else{
 			UIManager.Instance.changeScene ("StageScene");
 		}
@@ -246,7 +246,7 @@ public class UIMain : UIScreen {
 		// stage 진행 중인지 체크
 		string path = string.Format ("{0}{1}", Application.persistentDataPath, "/temp_offline.dat"); //ios case
 		if(File.Exists(path)){
-			UIManager.Instance.showPopup("ChoicePopup",7,false);
+			UIManager.Instance.showPopup("ChoicePopup",(int)ChoicePopup.CHOICE_TYPE.CONTINUE_OFFLINE,false);
 		}else{
 			UIManager.Instance.changeScene ("GameScene");
 		}
