@@ -36,32 +36,32 @@ public class AlertTween : MonoBehaviour
         if (_isReverse)
         {
             if (_percent < 1f)
-                twinUpdate();
+                tweenUpdate();
             else
-                twinComplete();
+                tweenComplete();
         }
         else
         {
             if (_percent > 0f)
-                twinUpdate();
+                tweenUpdate();
             else
-                twinComplete();
+                tweenComplete();
         }
     }
 
-    private void twinUpdate()
+    private void tweenUpdate()
     {
-        twinApply();
-        twinPercentUpdate();
+        tweenApply();
+        tweenPercentUpdate();
     }
 
-    private void twinApply()
+    private void tweenApply()
     {
         _color.a = Mathf.Lerp(0f, 0.7f, _percent);
         _image.color = _color;
     }
 
-    private void twinPercentUpdate()
+    private void tweenPercentUpdate()
     {
         _time += Time.deltaTime;
 
@@ -71,18 +71,18 @@ public class AlertTween : MonoBehaviour
             _percent = 1f - (_time / DURATION);
     }
 
-    private void twinComplete()
+    private void tweenComplete()
     {
         if (_percent >= 0.5f)
             _percent = 1f;
         else
             _percent = 0f;
 
-        twinApply();
-        twinLoop();
+        tweenApply();
+        tweenLoop();
     }
 
-    private void twinLoop()
+    private void tweenLoop()
     {
         _isReverse = !_isReverse;
         _time = 0f;

@@ -19,9 +19,9 @@ public class BonusPinStateNoticeManager : MonoBehaviour {
     {
         _panel.SetActive(true);
         frame++;
-        int _pinCount = Game.Instance.getBonusTotalPin();
-        _txtPinCount.text = _pinCount.ToString();
-        _txtRewardChip.text = (_pinCount * GameManager.Instance.bonusRewardChip).ToString();
+        int pinCount = Game.Instance.getBonusTotalPin();
+        _txtPinCount.text = pinCount.ToString();
+        _txtRewardChip.text = (pinCount * GameManager.Instance.bonusRewardChip).ToString();
 
         if (frame > defaultFrame)
         {

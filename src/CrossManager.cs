@@ -16,7 +16,7 @@ public class CrossManager : MonoBehaviour {
     public bool isKorLan = false;   // ON:한국어 디바이스
     public bool isCrossPush = false;    // ON:푸시수신,OFF일반배너수신
 
-    private enum Oriental_ { oriental_horizontal, oriental_vertical }; //!< 전면배너(Cross Promotion) 방향
+    private enum Orientation { oriental_horizontal, oriental_vertical }; //!< 전면배너(Cross Promotion) 방향
 
 	private static CrossManager _instance;
 	public static CrossManager Instance
@@ -262,7 +262,7 @@ public class CrossManager : MonoBehaviour {
         setCrossImgExt(str_imgextname);
         setCrossSize(str_sizename);
         setAID(str_aid);
-        setCrossCDNOrientation((Oriental_)orient);
+        setCrossCDNOrientation((Orientation)orient);
 
         // 피렌즈 크로스 프로모션 & 받기
         if (kind == 0) {
@@ -439,13 +439,13 @@ public class CrossManager : MonoBehaviour {
     }
 
         private string getCrossCDNOrientation() {
-        int dirnum = PlayerPrefs.GetInt("CDN_CROSS_SCREEN_ORIENTAL", (int)Oriental_.oriental_vertical);
-        if (dirnum == (int)Oriental_.oriental_vertical) {
+        int dirnum = PlayerPrefs.GetInt("CDN_CROSS_SCREEN_ORIENTAL", (int)Orientation.oriental_vertical);
+        if (dirnum == (int)Orientation.oriental_vertical) {
             return "col";
         }
         return "row";
     }
-    private void setCrossCDNOrientation(Oriental_ dir) {
+    private void setCrossCDNOrientation(Orientation dir) {
         PlayerPrefs.SetInt("CDN_CROSS_SCREEN_ORIENTAL", (int)dir);
         PlayerPrefs.Save();
     }
@@ -518,75 +518,75 @@ public class CrossManager : MonoBehaviour {
     /// </summary>
     private void checkPushTopic() {
         bool isKorean = false;
-        string toppic;
+        string topic;
 
         if (string.Compare(getLanguage(), 0, "ko", 0, 2) == 0) {              // kor
-            toppic = string.Format("notion_{0}", "ko");
+            topic = string.Format("notion_{0}", "ko");
             isKorean = true;    // 한국어 제외 다들 토스트로 처리
         }
         else if (string.Compare(getLanguage(), 0, "ja", 0, 2) == 0) {         // japanese
-            toppic = string.Format("notion_{0}", "ja");
+            topic = string.Format("notion_{0}", "ja");
         }
         else if (string.Compare(getLanguage(), 0, "zh", 0, 2) == 0) {         // chinese
             if (string.Compare(getLanguage(), 0, "zh_CN", 0, 5) == 0) {
-                toppic = string.Format("notion_{0}", "zh_cn");
+                topic = string.Format("notion_{0}", "zh_cn");
             }
             else if (string.Compare(getLanguage(), 0, "zh_TW", 0, 5) == 0) {
-                toppic = string.Format("notion_{0}", "zh_tw");
+                topic = string.Format("notion_{0}", "zh_tw");
             }
             else if (string.Compare(getLanguage(), 0, "zh_HK", 0, 5) == 0) {
-                toppic = string.Format("notion_{0}", "zh_tw");
+                topic = string.Format("notion_{0}", "zh_tw");
             }
             else if (string.Compare(getLanguage(), 0, "zh-hant", 0, 7) == 0) {
-                toppic = string.Format("notion_{0}", "zh_tw");
+                topic = string.Format("notion_{0}", "zh_tw");
             }
             else if (string.Compare(getLanguage(), 0, "zh-hk", 0, 5) == 0) {
-                toppic = string.Format("notion_{0}", "zh_tw");
+                topic = string.Format("notion_{0}", "zh_tw");
             }
             else if (string.Compare(getLanguage(), 0, "zh-hans", 0, 7) == 0) {
-                toppic = string.Format("notion_{0}", "zh_cn");
+                topic = string.Format("notion_{0}", "zh_cn");
             }
             else {
-                toppic = string.Format("notion_{0}", "zh_cn");
+                topic = string.Format("notion_{0}", "zh_cn");
             }
         }
         else if (string.Compare(getLanguage(), 0, "es", 0, 2) == 0) {     // spanish
-            toppic = string.Format("notion_{0}", "es");
+            topic = string.Format("notion_{0}", "es");
         }
         else if (string.Compare(getLanguage(), 0, "ru", 0, 2) == 0) {          // russian
-            toppic = string.Format("notion_{0}", "ru");
+            topic = string.Format("notion_{0}", "ru");
         }
         else if (string.Compare(getLanguage(), 0, "pt", 0, 2) == 0) {         // portuguese
-            toppic = string.Format("notion_{0}", "pt");
+            topic = string.Format("notion_{0}", "pt");
         }
         else if (string.Compare(getLanguage(), 0, "de", 0, 2) == 0) {         // german
-            toppic = string.Format("notion_{0}", "de");
+            topic = string.Format("notion_{0}", "de");
         }
         else if (string.Compare(getLanguage(), 0, "fr", 0, 2) == 0) {         // french
-            toppic = string.Format("notion_{0}", "fr");
+            topic = string.Format("notion_{0}", "fr");
         }
         else if (string.Compare(getLanguage(), 0, "it", 0, 2) == 0) {         // italian
-            toppic = string.Format("notion_{0}", "it");
+            topic = string.Format("notion_{0}", "it");
         }
         else if (string.Compare(getLanguage(), 0, "th", 0, 2) == 0) {         // thai
-            toppic = string.Format("notion_{0}", "th");
+            topic = string.Format("notion_{0}", "th");
         }
         else if (string.Compare(getLanguage(), 0, "in", 0, 2) == 0 ||
             string.Compare(getLanguage(), 0, "id", 0, 2) == 0)
         {        // indonesian
-            toppic = string.Format("notion_{0}", "in");
+            topic = string.Format("notion_{0}", "in");
         }
         else if (string.Compare(getLanguage(), 0, "vi", 0, 2) == 0) {         // vietnamese
-            toppic = string.Format("notion_{0}", "vi");
+            topic = string.Format("notion_{0}", "vi");
         }
         else if (string.Compare(getLanguage(), 0, "hi", 0, 2) == 0) {         // hindi
-            toppic = string.Format("notion_{0}", "hi");
+            topic = string.Format("notion_{0}", "hi");
         }
         else if (string.Compare(getLanguage(), 0, "tr", 0, 2) == 0) {         // turkish
-            toppic = string.Format("notion_{0}", "tr");
+            topic = string.Format("notion_{0}", "tr");
         }
         else {
-            toppic = string.Format("notion_{0}", "en");
+            topic = string.Format("notion_{0}", "en");
         }
 
         if (!getNotiRegEnd()) { // 최초 실행 시 주제 신청 처리
@@ -594,7 +594,7 @@ public class CrossManager : MonoBehaviour {
             setNotiRegEnd(true);
             setNotiOn(true);
 
-            setNotiOnLang(toppic);
+            setNotiOnLang(topic);
 
             if (isKorean) {
                 // 푸쉬 수신동의 토스트
@@ -603,12 +603,12 @@ public class CrossManager : MonoBehaviour {
                 cross_toast(str_setnoti);
             }
         }
-        else if (getNotiRegEnd() && !toppic.Equals(getNotiOnLang())) {
+        else if (getNotiRegEnd() && !topic.Equals(getNotiOnLang())) {
 
             // 현재 언어의 토픽으로만 공지 받아야 할 경우
 
             string preToppic = getNotiOnLang();
-            setNotiOnLang(toppic);
+            setNotiOnLang(topic);
         }
     }
 

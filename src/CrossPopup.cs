@@ -87,8 +87,8 @@ public class CrossPopup : UIScreen {
     /// </summary>
     public void OnClick() {
         int idx = CrossManager.Instance.getCrossIndex() - 1;
-        string packn = CrossManager.Instance.getCrossPackage(idx);
-        Application.OpenURL("market://details?id=" + packn);
+        string package = CrossManager.Instance.getCrossPackage(idx);
+        Application.OpenURL("market://details?id=" + package);
 
         if (!checkPopupProcess()) {
             close();

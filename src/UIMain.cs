@@ -118,11 +118,11 @@ public class UIMain : UIScreen {
     /// lengthens the string by one, e.g. 1234567 becomes "1,234,567".
     /// </summary>
     private string getNumberWithComma(int num){
-		string Ret = string.Format("{0}", num );
-		for( int i = 3; i < Ret.Length; i+=4 ){
-			Ret = Ret.Insert( Ret.Length - i, "," );
+		string ret = string.Format("{0}", num );
+		for( int i = 3; i < ret.Length; i+=4 ){
+			ret = ret.Insert( ret.Length - i, "," );
 		}
-		return Ret;
+		return ret;
 	}
 	
 	public override bool backkey(){
