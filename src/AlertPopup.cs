@@ -15,16 +15,16 @@ public class AlertPopup : UIScreen
 
     public override void setExtraValue(int extraValue)
     {
-        _type = (AlertPopup.ALERT_TYPE)extraValue;
+        _type = (ALERT_TYPE)extraValue;
 
         switch (_type)
         {
-            case AlertPopup.ALERT_TYPE.NETWORK_DISCONNECT:
+            case ALERT_TYPE.NETWORK_DISCONNECT:
                 _text.text = XmlLocalization.GetValue(35);
                 Time.timeScale = 0;
                 break;
 
-            case AlertPopup.ALERT_TYPE.GAMECENTER_REQUIRED:
+            case ALERT_TYPE.GAMECENTER_REQUIRED:
                 _text.text = XmlLocalization.GetValue(38);
                 break;
         }
@@ -41,13 +41,13 @@ public class AlertPopup : UIScreen
 
         switch (_type)
         {
-            case AlertPopup.ALERT_TYPE.NETWORK_DISCONNECT:
+            case ALERT_TYPE.NETWORK_DISCONNECT:
                 Time.timeScale = 1;
                 PlayerInfo.Instance.lose++;
                 UIManager.Instance.changeScene("MainScene");
                 break;
 
-            case AlertPopup.ALERT_TYPE.GAMECENTER_REQUIRED:
+            case ALERT_TYPE.GAMECENTER_REQUIRED:
                 close();
                 break;
         }

@@ -85,8 +85,7 @@ public class AndroidManager
 
         using (AndroidJavaClass rewardClass = new AndroidJavaClass("com.velrovo.plugins.Reward"))
         {
-            string temp;
-            temp = rewardClass.CallStatic<string>("getDeviceUuid", jo);
+            string temp = rewardClass.CallStatic<string>("getDeviceUuid", jo);
 
             if (string.IsNullOrEmpty(temp) == false)
                 uuid = temp;

@@ -91,8 +91,7 @@ public class CrossManager : MonoBehaviour {
 
     // 실행횟수 카운트
     public int getPlayCnt() {
-        int ret = PlayerPrefs.GetInt("CDN_CROSS_PLCNT", 0);
-        return ret;
+        return PlayerPrefs.GetInt("CDN_CROSS_PLCNT", 0);
     }
     private void setPlayCnt(int val) {
         PlayerPrefs.SetInt("CDN_CROSS_PLCNT", val);
@@ -391,8 +390,7 @@ public class CrossManager : MonoBehaviour {
                             string fileName = str_bannerUrl.Substring(str_bannerUrl.LastIndexOf("/"));
                             bool isFile = false;
 
-                            string path;
-                            path = Application.persistentDataPath;
+                            string path = Application.persistentDataPath;
                             path = string.Format("{0}{1}", path, fileName);
                             if (System.IO.File.Exists(path)) {
                                 isFile = true;
@@ -607,7 +605,6 @@ public class CrossManager : MonoBehaviour {
 
             // 현재 언어의 토픽으로만 공지 받아야 할 경우
 
-            string preToppic = getNotiOnLang();
             setNotiOnLang(topic);
         }
     }

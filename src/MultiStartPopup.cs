@@ -38,8 +38,6 @@ public class MultiStartPopup : UIScreen {
 	IEnumerator checkGameStart() {
 		yield return new WaitForSeconds(1f);
 		
-		byte[] data = new byte[1] { 2 };
-
 		while (!GameManager.Instance.isReadyForStart && !GameManager.Instance.isComputer)
 		{
 			yield return null;
@@ -93,7 +91,6 @@ public class MultiStartPopup : UIScreen {
 			yield return null;
 		}
 
-		byte[] data = new byte[1] { 2 };
 		yield return new WaitForSeconds(1f);
 		while (!GameManager.Instance.isReadyForStart && !GameManager.Instance.isComputer) {
 			yield return null;

@@ -42,8 +42,7 @@ public class PinControl : MonoBehaviour {
 	}
 
 	private int getFirstPinNum() {
-		int num = _firstPinNumber - 1;
-		return num;
+		return _firstPinNumber - 1;
 	}
 
 	public int getPinBitmask() {

@@ -213,7 +213,7 @@ public class ScrollController : MonoBehaviour, IPointerClickHandler, IPointerDow
 	}
 	
 	public void setScroll(int maxStage, int rowCount) {
-		int roundCount = (int)((float)maxStage / (float)rowCount + 0.999f);
+		int roundCount = (int)((float)maxStage / rowCount + 0.999f);
 		_maxIndex = roundCount - _indexManager.Length;
 		_maxStage = maxStage;
 		// 오픈된 레벨을 보여준다.

@@ -27,13 +27,9 @@ public class UIMoregames : MonoBehaviour {
 		// Entering this screen turns the cross CDN off.
 		CrossManager.Instance.setCrossCDNEnable(false);
 		
-		MoreManager.IconInfo[] icons = new MoreManager.IconInfo[12];
+		MoreManager.IconInfo[] icons;
 		
-		MoreManager.MoreEtcImgInfo imginfo = new MoreManager.MoreEtcImgInfo();
-		
-
-		float width = Screen.width;
-		float height = Screen.height;
+		MoreManager.MoreEtcImgInfo imginfo;
 		
 		Vector2 scrSize = new Vector2( Screen.width, Screen.height );
 
@@ -66,7 +62,7 @@ public class UIMoregames : MonoBehaviour {
 		// nScre indexes every two-element layout array, so it must be 0 or 1. Layout 0 is 2 by 6
 		// and layout 1 is 4 by 3. Both give 12 buttons, matching the 12 icons, so _moreBtns needs
 		// at least 12.
-		int nScre = (int)MoreManager.Instance.m_cScreen;
+		int nScre = MoreManager.Instance.m_cScreen;
 		
 		//응용프로그램 정보 load
 		MoreManager.Instance.getIconlist(out icons,out imginfo);
